@@ -16,6 +16,8 @@ using Rhino.Mocks;
 using Rhino.Mocks.Constraints;
 using Rhino.Mocks.Interfaces;
 using UnityEngine;
+using Assets.Scripts.Events.Base;
+using FBRLogger;
 using With = Rhino.Mocks.Constraints.With;
 
 [TestFixture]
@@ -175,6 +177,7 @@ public class BlocksTester: BaseTest
 	/// Test for set Dirt block
 	/// </summary>
 	[Test]
+	[Order(1)]
 	public void CheckPossibilitySetDirtBlock()
 	{
 		Assert.IsTrue(_map.GetBlockData(0, 55, 0).Block == null);
@@ -186,6 +189,7 @@ public class BlocksTester: BaseTest
 	///Test for check possibility build block in left, right, front, bottom, and top sides.
 	///</summary>
 	[Test]
+	[Order(2)]
 	public void CheckPossibilityBuildTorchBlockOnBackSide()
 	{
 		// The ray runs from the probe point toward the target block: (0,55,5) minus... more
@@ -208,6 +212,7 @@ public class BlocksTester: BaseTest
 	}
 	
 	[Test]
+	[Order(3)]
 	public void CheckPossibilityBuildTorchBlockOnLeftSide()
 	{
 		// The left, right, front, top and bottom torch tests never load the inventory themselves;
@@ -223,6 +228,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(4)]
 	public void CheckPossibilityBuildTorchBlockOnRightSide()
 	{
 		var position = new Vector3(-5, 55, 0);
@@ -235,6 +241,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(5)]
 	public void CheckPossibilityBuildTorchBlockOnFrontSide()
 	{
 		var position = new Vector3(0, 55, -5);
@@ -247,6 +254,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(6)]
 	public void CheckPossibilityBuildTorchBlockOnTopSide()
 	{
 		var position = new Vector3(0, 61, 0);
@@ -259,6 +267,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(7)]
 	public void CheckPossibilityBuildTorchBlockOnBottomSideAndDestroyTorches()
 	{
 		var position = new Vector3(0, 51, 0);
@@ -289,6 +298,7 @@ public class BlocksTester: BaseTest
 	///Test for check possibility build ladder in left, right, front, bottom, and top sides.
 	///</summary>
 	[Test]
+	[Order(8)]
 	public void CheckPossibilitySetDirtBlockLadderTester()
 	{
 		Assert.IsTrue(_map.GetBlockData(0, 75, 0).Block == null);
@@ -297,6 +307,7 @@ public class BlocksTester: BaseTest
     }
 	
 	[Test]
+	[Order(9)]
 	public void CheckPossibilityBuildLadderBlockOnBackSide()
 	{
 		var position = new Vector3(0, 75, 5);
@@ -314,6 +325,7 @@ public class BlocksTester: BaseTest
 	}
 	
 	[Test]
+	[Order(10)]
 	public void CheckPossibilityBuildLadderBlockOnLeftSide()
 	{
 		var position = new Vector3(5, 75, 0);
@@ -326,6 +338,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(11)]
 	public void CheckPossibilityBuildLadderBlockOnRightSide()
 	{
 		var position = new Vector3(-5, 75, 0);
@@ -338,6 +351,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(12)]
 	public void CheckPossibilityBuildLadderBlockOnFrontSide()
 	{
 		var position = new Vector3(0, 75, -5);
@@ -350,6 +364,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(13)]
 	public void CheckPossibilityBuildLadderBlockOnTopSide()
 	{
 		// The ray comes straight down from 20 above, hitting the top face, and this test expects
@@ -364,6 +379,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(14)]
 	public void CheckPossibilityBuildLadderBlockOnBottomSideAndDestroyLadders()
 	{
 		var position = new Vector3(0, 71, 0);
@@ -388,6 +404,7 @@ public class BlocksTester: BaseTest
 	///Test for check possibility build door top and bottom.
 	///</summary>
 	[Test]
+	[Order(15)]
 	public void CheckPossibilitySetDirtBlockDoorTester()
 	{
 		Assert.IsTrue(_map.GetBlockData(0, 85, 0).Block == null);
@@ -396,6 +413,7 @@ public class BlocksTester: BaseTest
     }
 	
 	[Test]
+	[Order(16)]
 	public void CheckPossibilityBuildDoorBlockOnBackSide()
 	{
 		var position = new Vector3(0, 85, 5);
@@ -415,6 +433,7 @@ public class BlocksTester: BaseTest
 	}
 	
 	[Test]
+	[Order(17)]
 	public void CheckPossibilityBuildDoorBlockOnLeftSide()
 	{
 		var position = new Vector3(5, 85, 0);
@@ -432,6 +451,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(18)]
 	public void CheckPossibilityBuildDoorBlockOnRightSide()
 	{
 		var position = new Vector3(-5, 85, 0);
@@ -449,6 +469,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(19)]
 	public void CheckPossibilityBuildDoorBlockOnFrontSide()
 	{
 		var position = new Vector3(0, 85, -5);
@@ -466,6 +487,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(20)]
 	public void CheckPossibilityBuildDoorBlockOnTopSide()
 	{
 		var position = new Vector3(0, 88, 0);
@@ -484,6 +506,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(21)]
 	public void CheckPossibilityBuildDoorBlockOnBottomSide()
 	{
 		var position = new Vector3(0, 81, 0);
@@ -500,6 +523,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(22)]
 	public void CheckCorrectDoorMetadataAndDestroyDoor()
 	{
 		// The upper half stores the lower half's value plus 8: 2 + 8 = 10, and after the action
@@ -546,6 +570,7 @@ public class BlocksTester: BaseTest
 	///Test for check possibility build bed.
 	///</summary>
 	[Test]
+	[Order(23)]
 	public void CheckPossibilitySetDirtBlockBedTester()
 	{
 		// The bed tests need two supporting blocks side by side along x, at (0,95,0) and (1,95,0),
@@ -558,6 +583,7 @@ public class BlocksTester: BaseTest
     }
 	
 	[Test]
+	[Order(24)]
 	public void CheckPossibilityBuildBedBlockOnBackSide()
 	{
 		var position = new Vector3(0, 95, 5);
@@ -574,6 +600,7 @@ public class BlocksTester: BaseTest
 	}
 	
 	[Test]
+	[Order(25)]
 	public void CheckPossibilityBuildBedBlockOnLeftSide()
 	{
 		var position = new Vector3(5, 95, 0);
@@ -590,6 +617,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(26)]
 	public void CheckPossibilityBuildBedBlockOnRightSide()
 	{
 		var position = new Vector3(-5, 95, 0);
@@ -608,6 +636,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(27)]
 	public void CheckPossibilityBuildBedBlockOnFrontSide()
 	{
 		var position = new Vector3(0, 95, -5);
@@ -624,6 +653,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(28)]
 	public void CheckPossibilityBuildBedBlockOnTopSide()
 	{
 		// The probe starts above x 1 and comes down at an angle; the assert checks that nothing
@@ -642,6 +672,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(29)]
 	public void CheckPossibilityBuildBedBlockOnTopSideOnRightDirection()
 	{
 		
@@ -666,6 +697,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(30)]
 	public void CheckMetadataAndRemoveOnHalfBed()
 	{
 		// This test places nothing. It reads a bed at (0,96,0) and (1,96,0) that must already be
@@ -692,6 +724,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(31)]
 	public void CheckPossibleBuildBedBlockOnWrongDirection()
 	{
 		
@@ -717,6 +750,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(32)]
 	public void CheckRemoveBlocksUnderBed()
 	{
 		
@@ -759,6 +793,7 @@ public class BlocksTester: BaseTest
 	}
 
 	[Test]
+	[Order(33)]
 	public void ReplaceableBlockTester()
 	{
 		Assert.IsNotNull(_map.GetBlockData(0, 65, 0).Block == null);

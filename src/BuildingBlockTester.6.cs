@@ -1,6 +1,5 @@
-using Assets.Scripts.UnitTest;
+using NUnit.Framework;
 
-using ClassLibraryTest;
 
 using Rhino.Mocks;
 

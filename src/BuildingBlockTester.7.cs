@@ -2,6 +2,7 @@ using Assets.Scripts.Tools.FileProcessing;
 using NUnit.Framework;
 using Rhino.Mocks;
 using UnityEngine;
+using FBRLogger;
 
 public partial class BuildingBlockTester : BaseTest
 {

@@ -1,6 +1,7 @@
 using NUnit.Framework;
 using Rhino.Mocks;
 using UnityEngine;
+using Assets.Scripts.Events.Base;
 
 [TestFixture]
 public partial class BuildingBlockTester : BaseTest

@@ -2,6 +2,7 @@ using Assets.Scripts.Tools.FileProcessing;
 using NUnit.Framework;
 using Rhino.Mocks;
 using UnityEngine;
+using FBRLogger;
 using TimeController = Assets.Scripts.Events.Base.TimeController;
 
 /// <summary>

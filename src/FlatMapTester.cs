@@ -4,6 +4,8 @@ using Assets.Scripts.Tools.FileProcessing;
 using ICSharpCode.SharpZipLib.Zip;
 using NUnit.Framework;
 using UnityEngine;
+using Assets.Scripts.Events.Base;
+using FBRLogger;
 using Rhino.Mocks;
 using Assets.Scripts.Network;
 using Assets.Scripts.Tools;

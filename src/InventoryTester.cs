@@ -4,6 +4,8 @@ using Assets.Scripts.Tools.FileProcessing;
 using ICSharpCode.SharpZipLib.Zip;
 using NUnit.Framework;
 using UnityEngine;
+using Assets.Scripts.Events.Base;
+using FBRLogger;
 using Rhino.Mocks;
 using Assets.Scripts.Network;
 using Assets.Scripts.Tools;
@@ -129,6 +131,7 @@ public class InventoryTester : BaseTest
     #region Tests
     
     [Test]
+    [Order(1)]
     public void CheckCreativeInventorySize()
     {
         // The inventory has 36 slots.
@@ -136,6 +139,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(2)]
     public void CheckPossibilityAddedNewItemStackToEmptyStack()
     {
         var inventory = _player.Inventory;
@@ -143,6 +147,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(3)]
     public void CheckPossibilityAddedNewItemStackToFullInventory()
     {
         var inventory = _player.Inventory;
@@ -155,6 +160,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(4)]
     public void CheckPossibilityAddedNewItemStackToInventoryAfterClear()
     {
         var inventory = _player.Inventory;
@@ -163,6 +169,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(5)]
     public void CheckPossibilityRemoveItemStack()
     {
         var inventory = _player.Inventory;
@@ -176,6 +183,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(6)]
     public void CheckPossibilityAddedNewItemStackToPartialFullInventory()
     {
         var inventory = _player.Inventory;
@@ -185,6 +193,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(7)]
     public void CheckPossibilityAddedNonStackableItemToEmptyInventory()
     {
         var inventory = _player.Inventory;
@@ -194,6 +203,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(8)]
     public void CheckPossibilityFillInventoryNonStackableItem()
     {
         var inventory = _player.Inventory;
@@ -207,6 +217,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(9)]
     public void CheckPossibilityRemoveAndPutNonStackableItem()
     {
         var inventory = _player.Inventory;
@@ -220,6 +231,7 @@ public class InventoryTester : BaseTest
     }
     
     [Test]
+    [Order(10)]
     public void CheckPossibilityAddedNonStackableItemToFullInventory()
     {
         var inventory = _player.Inventory;
@@ -227,6 +239,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(11)]
     public void CheckFindNonStackableItem()
     {
         var inventory = _player.Inventory;
@@ -234,6 +247,7 @@ public class InventoryTester : BaseTest
     }
     
     [Test]
+    [Order(12)]
     public void CheckPossibilityRemoveNonStackableItemFromEmptyInventory()
     {
         var inventory = _player.Inventory;
@@ -244,6 +258,7 @@ public class InventoryTester : BaseTest
     }
     
     [Test]
+    [Order(13)]
     public void CheckCorrectSetItemStack()
     {
         var inventory = _player.Inventory;
@@ -255,6 +270,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(14)]
     public void CheckContainsItemStack()
     {
         var inventory = _player.Inventory;        
@@ -262,6 +278,7 @@ public class InventoryTester : BaseTest
     }
 
     [Test]
+    [Order(15)]
     public void CheckStackSizeAfterAddNewItemStack()
     {
         var inventory = _player.Inventory;

@@ -3,6 +3,8 @@ using System.Linq;
 using NUnit.Framework;
 using Assets.Scripts.Tools.FileProcessing;
 using UnityEngine;
+using Assets.Scripts.Events.Base;
+using FBRLogger;
 using Rhino.Mocks;
 
 [TestFixture]

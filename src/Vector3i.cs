@@ -30,6 +30,19 @@ public struct Vector3i
         this.z = z;
     }
 
+    /// <summary>
+    /// The cell whose centre is nearest to a point given in cell coordinates.
+    /// </summary>
+    public static Vector3i Round(Vector3 v)
+    {
+        return new Vector3i(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y), Mathf.RoundToInt(v.z));
+    }
+
+    public static Vector3 operator +(Vector3 a, Vector3i b)
+    {
+        return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    }
+
     public static Vector3i operator +(Vector3i a, Vector3i b)
     {
         return new Vector3i(a.x + b.x, a.y + b.y, a.z + b.z);

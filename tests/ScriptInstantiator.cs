@@ -10,16 +10,16 @@ public class ScriptInstantiator
 {
     private readonly List<GameObject> _created = new List<GameObject>();
 
-    public T InstantiateScript<T>() where T : MonoBehaviour, new()
+    public T InstantiateScript<T>() where T : MonoBehaviour
     {
         return InstantiateScript<T>(false);
     }
 
-    public T InstantiateScript<T>(bool wake) where T : MonoBehaviour, new()
+    public T InstantiateScript<T>(bool wake) where T : MonoBehaviour
     {
         var gameObject = new GameObject(typeof(T).Name);
         _created.Add(gameObject);
-        T script = gameObject.AddComponent<T>();
+        var script = (T)gameObject.AddComponent(typeof(T));
         MethodInfo awake = typeof(T).GetMethod("Awake", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         if (wake && awake != null)
         {

@@ -3,4 +3,8 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
+    /// <summary>
+    /// The interface's height in NGUI units, which spans the screen's height.
+    /// </summary>
+    public int height;
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
             return All.FirstOrDefault(go => go.name == name);
         }
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
         }

@@ -1,0 +1,9 @@
+public enum AdPivot
+{
+    TopLeft,
+    TopCentered,
+    TopRight,
+    BottomLeft,
+    BottomCentered,
+    BottomRight
+}

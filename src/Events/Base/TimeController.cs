@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Events.Base
+{
+    public class TimeController : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,5 @@
+public static class Globals
+{
+    public static bool IsMultiplayerMode;
+    public static GameType GameType = GameType.Survival;
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The scene's catalogue of block kinds and items, with the atlases they are drawn from.
+/// </summary>
+public class ItemSet : MonoBehaviour
+{
+    public Atlas AtlasOpaque;
+    public Atlas AtlasTranslucent;
+    public Atlas AtlasTransparent;
+    public Atlas AtlasItem;
+
+    private readonly Block[] _blocks = new Block[256];
+    private readonly Dictionary<int, Item> _items = new Dictionary<int, Item>();
+
+    private void Awake()
+    {
+        if (_items.Count > 0)
+        {
+            return;
+        }
+        AddBlock(new Block { Id = 1, Name = "Stone" });
+        AddBlock(new Block { Id = 2, Name = "Dirt" });
+        AddBlock(new Block { Id = 3, Name = "Grass Block" });
+        AddBlock(new Block { Id = Block.Cobblestone, Name = "Cobblestone" });
+        AddBlock(new Block { Id = 7, Name = "Bedrock", Unbreakable = true });
+        AddBlock(new Block { Id = 8, Name = "Water", Opaque = false, Translucent = true });
+        AddBlock(new Block { Id = 17, Name = "Wood" });
+        AddBlock(new Block { Id = 18, Name = "Leaves", Opaque = false });
+        AddBlock(new Block { Id = 20, Name = "Glass", Opaque = false });
+        AddBlock(new Block { Id = (byte)BlockType.TallGrass, Name = "Tall Grass", Opaque = false });
+        AddBlock(new Block { Id = 58, Name = "Workbench" });
+        AddBlock(new Block { Id = 64, Name = "Wooden Door", Opaque = false }, Block.WoodenDoor);
+        AddBlock(new Block { Id = 65, Name = "Iron Door", Opaque = false }, 124);
+        AddBlock(new Block { Id = 75, Name = "Bed", Opaque = false }, Block.Bed);
+        AddBlock(new Block { Id = 76, Name = "Ladder", Opaque = false });
+        AddBlock(new Block { Id = Block.Snow, Name = "Snow", Opaque = false });
+        AddBlock(new Block { Id = Block.SnowBlock, Name = "Snow Block" });
+        AddBlock(new Block { Id = 80, Name = "Ice", Opaque = false });
+        AddBlock(new Block { Id = 81, Name = "Cactus", Opaque = false });
+        AddBlock(new Block { Id = Block.Torch, Name = "Torch", Opaque = false, LightEmission = 14 });
+        AddBlock(new Block { Id = Block.Grass, Name = "Grass", Opaque = false });
+        AddBlock(new Block { Id = 122, Name = "Flower", Opaque = false });
+        AddItem(new Item { Id = 26, Name = "Pickaxe", MaxStackSize = 1 });
+    }
+
+    /// <summary>
+    /// Adds a block kind with the item that places it, which has the block's id unless another is
+    /// given.
+    /// </summary>
+    private void AddBlock(Block block, int itemId = -1)
+    {
+        _blocks[block.Id] = block;
+        block.Item = new Item { Id = itemId < 0 ? block.Id : itemId, Name = block.Name, Block = block };
+        AddItem(block.Item);
+    }
+
+    private void AddItem(Item item)
+    {
+        _items[item.Id] = item;
+    }
+
+    /// <summary>
+    /// The kind of block with this id; null for air.
+    /// </summary>
+    public Block GetBlock(byte id)
+    {
+        return _blocks[id];
+    }
+
+    public Item GetItem(int id)
+    {
+        Item item;
+        return _items.TryGetValue(id, out item) ? item : null;
+    }
+}

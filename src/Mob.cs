@@ -1,0 +1,6 @@
+/// <summary>
+/// A creature of the world.
+/// </summary>
+public class Mob : Entity
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ParticleGenerator : MonoBehaviour
+{
+    public ParticleType TorchParticle;
+    public ParticleType FurnaceParticle;
+}
