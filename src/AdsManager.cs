@@ -1,4 +1,5 @@
 using System;
+using FBRLogger;
 using UnityEngine;
 
 public class AdsManager : MonoBehaviour
@@ -25,6 +26,7 @@ public class AdsManager : MonoBehaviour
         {
             Provider = new FlurryAdapter();
             Provider.StartSession(TestMode);
+            Logger.Log(Logger.LogComponents.Ads, "AdsManager - session started with " + Provider.GetType().Name);
         }
     }
 

@@ -1,3 +1,4 @@
+using Assets.Scripts.Tools.FileProcessing;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,31 @@ public class Game : MonoBehaviour
     public Player Player;
     public PlayerInput UserInput;
     public Map Map;
+
+    /// <summary>
+    /// The saved world the game opens, and the seed that makes it when it is new.
+    /// </summary>
+    public string SaveName = "world";
+    public int Seed = 555;
+
+    private static readonly VersionPlatform VersionPlatform = new VersionPlatform("1.3", "iOS");
+
+    /// <summary>
+    /// Opens the save, gives the player its inventory and builds the flat world around the
+    /// player from the save and the generator.
+    /// </summary>
+    private void Start()
+    {
+        var savedGame = new SavedGame(string.Format(Constants.SavePathMap, OptionsStorage.PersistentDataPath, SaveName), SaveName);
+        var chunkProcessor = gameObject.AddComponent<ChunkProcessor>();
+        chunkProcessor.Init(VersionPlatform);
+        FileProcessor.Instance.Init(savedGame, chunkProcessor, gameObject.AddComponent<Level>());
+        FileProcessor.Instance.SetSavedChunks(gameObject.AddComponent<SavedChunks>());
+        Player.InitInventory();
+        var mapGenerator = new MapGenerator(MapGenerator.GeneratorType.Flat, Seed, true, new MobGenerator(Seed));
+        MapOptimizer.InitialBuildCompleted += () => UserInput.Enabled = true;
+        MapOptimizer.Init(new SinglePlayerChunkProvider(mapGenerator, FileProcessor.Instance), Seed, Player.transform.position, Bounds2i.Infinite);
+    }
 
     // PENDING (block rules): digging is written by the block-rules work.
     public void DigBlock(Map map, Block block, Vector3i position, float digPower = 1f)

@@ -11,8 +11,6 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
     public const byte MaxLight = 15;
     public const byte MinLight = 1;
 
-    public static Map Instance { get; private set; }
-
     public ItemSet ItemSet;
 
     /// <summary>
@@ -24,9 +22,12 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
     private readonly Queue<Vector3i> _lightQueue = new Queue<Vector3i>();
     private readonly Queue<KeyValuePair<Vector3i, byte>> _darkQueue = new Queue<KeyValuePair<Vector3i, byte>>();
 
+    /// <summary>
+    /// The entities made after the map live in it.
+    /// </summary>
     private void Awake()
     {
-        Instance = this;
+        Entity.Map = this;
     }
 
     private static long Key(int chunkX, int chunkZ)

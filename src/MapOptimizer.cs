@@ -18,7 +18,7 @@ public class MapOptimizer : MonoBehaviour
 
     private void Awake()
     {
-        _map = Map.Instance;
+        _map = Entity.Map;
     }
 
     /// <summary>

@@ -61,6 +61,18 @@ namespace UnityEngine
             Components.Add(component);
         }
 
+        /// <summary>
+        /// Calls the method of that name, public or not, on every script of the object that has
+        /// one.
+        /// </summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (Component component in Components.ToArray())
+            {
+                Invoke(component, methodName);
+            }
+        }
+
         public T GetComponent<T>() where T : class
         {
             return Components.OfType<T>().FirstOrDefault();
