@@ -17,6 +17,11 @@ public class Game : MonoBehaviour
     public string SaveName = "world";
     public int Seed = 555;
 
+    /// <summary>
+    /// The crush particles a block shows when a full stroke digs it.
+    /// </summary>
+    private const int CrushParticles = 8;
+
     private static readonly VersionPlatform VersionPlatform = new VersionPlatform("1.3", "iOS");
 
     /// <summary>
@@ -36,14 +41,37 @@ public class Game : MonoBehaviour
         MapOptimizer.Init(new SinglePlayerChunkProvider(mapGenerator, FileProcessor.Instance), Seed, Player.transform.position, Bounds2i.Infinite);
     }
 
-    // PENDING (block rules): digging is written by the block-rules work.
+    /// <summary>
+    /// Digs a block out, with every block that rested on it; each shows its crush particles, more
+    /// for a harder stroke. Bedrock can't be dug.
+    /// </summary>
     public void DigBlock(Map map, Block block, Vector3i position, float digPower = 1f)
     {
-        throw new System.NotImplementedException();
+        if (block.Unbreakable)
+        {
+            return;
+        }
+        map.RemoveBlock(position);
+        if (BlockCrushParticles.Instance != null)
+        {
+            BlockCrushParticles.Instance.ShowCrashParticles(position, block.Item, (int)(CrushParticles * digPower));
+        }
+        foreach (Vector3i direction in Vector3i.Directions)
+        {
+            Vector3i next = position + direction;
+            BlockData data = map.GetBlockData(next);
+            if (data.Block != null && data.Block.RestsOn(data.Data, next, position))
+            {
+                DigBlock(map, data.Block, next, digPower);
+            }
+        }
     }
 
+    /// <summary>
+    /// The same, for a cell given as a point in cell coordinates.
+    /// </summary>
     public void DigBlock(Map map, Block block, Vector3 position, float digPower = 1f)
     {
-        throw new System.NotImplementedException();
+        DigBlock(map, block, Vector3i.Round(position), digPower);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Blocks;
 using UnityEngine;
 
 /// <summary>
@@ -29,19 +30,19 @@ public class ItemSet : MonoBehaviour
         AddBlock(new Block { Id = 17, Name = "Wood" });
         AddBlock(new Block { Id = 18, Name = "Leaves", Opaque = false });
         AddBlock(new Block { Id = 20, Name = "Glass", Opaque = false });
-        AddBlock(new Block { Id = (byte)BlockType.TallGrass, Name = "Tall Grass", Opaque = false });
-        AddBlock(new Block { Id = 58, Name = "Workbench" });
-        AddBlock(new Block { Id = 64, Name = "Wooden Door", Opaque = false }, Block.WoodenDoor);
-        AddBlock(new Block { Id = 65, Name = "Iron Door", Opaque = false }, 124);
-        AddBlock(new Block { Id = 75, Name = "Bed", Opaque = false }, Block.Bed);
-        AddBlock(new Block { Id = 76, Name = "Ladder", Opaque = false });
-        AddBlock(new Block { Id = Block.Snow, Name = "Snow", Opaque = false });
+        AddBlock(new Block { Id = (byte)BlockType.TallGrass, Name = "Tall Grass", Opaque = false, Replaceable = true, OnTop = true });
+        AddBlock(new Block { Id = 58, Name = "Workbench", Usable = true });
+        AddBlock(new Door { Id = 64, Name = "Wooden Door", Opaque = false, Height = 0.1875f }, Block.WoodenDoor);
+        AddBlock(new Door { Id = 65, Name = "Iron Door", Opaque = false, Height = 0.1875f }, 124);
+        AddBlock(new Bed { Id = 75, Name = "Bed", Opaque = false, Height = 0.5625f, Usable = true }, Block.Bed);
+        AddBlock(new Block { Id = 76, Name = "Ladder", Opaque = false, OnSides = true, Height = 0.125f });
+        AddBlock(new Block { Id = Block.Snow, Name = "Snow", Opaque = false, Replaceable = true, OnTop = true, Height = 0.125f });
         AddBlock(new Block { Id = Block.SnowBlock, Name = "Snow Block" });
         AddBlock(new Block { Id = 80, Name = "Ice", Opaque = false });
         AddBlock(new Block { Id = 81, Name = "Cactus", Opaque = false });
-        AddBlock(new Block { Id = Block.Torch, Name = "Torch", Opaque = false, LightEmission = 14 });
-        AddBlock(new Block { Id = Block.Grass, Name = "Grass", Opaque = false });
-        AddBlock(new Block { Id = 122, Name = "Flower", Opaque = false });
+        AddBlock(new Block { Id = Block.Torch, Name = "Torch", Opaque = false, LightEmission = 14, OnTop = true, OnSides = true, Width = 0.125f, Height = 0.625f });
+        AddBlock(new Block { Id = Block.Grass, Name = "Grass", Opaque = false, Replaceable = true, OnTop = true, Height = 0.5625f });
+        AddBlock(new Block { Id = 122, Name = "Flower", Opaque = false, OnTop = true, Width = 0.125f, Height = 0.625f });
         AddItem(new Item { Id = 26, Name = "Pickaxe", MaxStackSize = 1 });
     }
 

@@ -271,19 +271,102 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
         }
     }
 
-    // PENDING (block rules): picking, placing and acting are written by the block-rules work.
+    /// <summary>
+    /// How far along a ray the player reaches.
+    /// </summary>
+    private const float Reach = 8f;
+
+    /// <summary>
+    /// Walks the ray's cells (world x is the cell x negated) up to the first block whose shape it
+    /// enters: that block's cell and the entered face's normal.
+    /// </summary>
+    private bool Pick(Ray ray, out Vector3i cell, out Vector3i normal)
+    {
+        // Shifted half a cell, so that a cell is the floor of the points in it.
+        float[] origin = { 0.5f - ray.origin.x, ray.origin.y + 0.5f, ray.origin.z + 0.5f };
+        float[] direction = { -ray.direction.x, ray.direction.y, ray.direction.z };
+        int[] at = new int[3], step = new int[3];
+        float[] next = new float[3], across = new float[3];
+        for (var i = 0; i < 3; i++)
+        {
+            at[i] = Mathf.FloorToInt(origin[i]);
+            step[i] = direction[i] > 0f ? 1 : -1;
+            across[i] = Mathf.Abs(1f / direction[i]);
+            next[i] = direction[i] == 0f ? float.PositiveInfinity : (direction[i] > 0f ? at[i] + 1 - origin[i] : origin[i] - at[i]) * across[i];
+        }
+        for (float distance = 0f; distance <= Reach;)
+        {
+            cell = new Vector3i(at[0], at[1], at[2]);
+            BlockData data = GetBlockData(cell);
+            float[] local = { origin[0] - at[0], origin[1] - at[1], origin[2] - at[2] };
+            if (data.Block != null && data.Block.Intersect(data.Data, local, direction, out normal))
+            {
+                return true;
+            }
+            int axis = next[0] < next[1] ? (next[0] < next[2] ? 0 : 2) : (next[1] < next[2] ? 1 : 2);
+            distance = next[axis];
+            next[axis] += across[axis];
+            at[axis] += step[axis];
+        }
+        cell = normal = new Vector3i();
+        return false;
+    }
+
+    /// <summary>
+    /// The cell in front of the face the ray strikes, and the struck cell; null for both when it
+    /// strikes nothing.
+    /// </summary>
     public void GetPositions(Ray ray, out Vector3i? position, out Vector3i? second)
     {
-        throw new System.NotImplementedException();
+        Vector3i cell, normal;
+        bool hit = Pick(ray, out cell, out normal);
+        position = hit ? cell + normal : (Vector3i?)null;
+        second = hit ? cell : (Vector3i?)null;
     }
 
+    /// <summary>
+    /// Places the stack's block in front of the struck face, or into the struck cell, as on the
+    /// block below, when the struck block gives way. In survival that uses up one of the stack.
+    /// </summary>
     public bool UseItem(Ray ray, ItemStack stack)
     {
-        throw new System.NotImplementedException();
+        Vector3i cell, normal;
+        if (!Pick(ray, out cell, out normal))
+        {
+            return false;
+        }
+        if (GetBlock(cell).Replaceable)
+        {
+            normal = Vector3i.Up;
+        }
+        else
+        {
+            cell += normal;
+        }
+        Vector3 look = Player.Rotation * Vector3.forward;
+        int facing = Mathf.Abs(look.x) > Mathf.Abs(look.z) ? (look.x < 0f ? 1 : 3) : (look.z > 0f ? 2 : 0);
+        if (!ItemSet.GetItem(stack.Id).Block.Place(this, cell, System.Array.IndexOf(Block.Faces, normal), facing))
+        {
+            return false;
+        }
+        if (Globals.GameType == GameType.Survival)
+        {
+            stack.StackSize--;
+        }
+        return true;
     }
 
+    /// <summary>
+    /// Uses the struck block, and says whether that did anything.
+    /// </summary>
     public bool PerformActionOnBlock(Ray ray)
     {
-        throw new System.NotImplementedException();
+        Vector3i cell, normal;
+        if (!Pick(ray, out cell, out normal))
+        {
+            return false;
+        }
+        BlockData data = GetBlockData(cell);
+        return data.Block.Use(this, cell, data.Data);
     }
 }

@@ -1,6 +1,5 @@
 // Namespaces the fixtures import that hold none of the classes they use: empty, they must be declared
 // beside the fixtures, since an empty namespace does not reach another assembly.
-namespace Assets.Scripts.Blocks { }
 namespace Assets.Scripts.Chunks { }
 namespace Assets.Scripts.CraftRecipes { }
 namespace Assets.Scripts.Models.Creatures { }

@@ -13,6 +13,8 @@ public class WorldTests
     /// </summary>
     private static GameObject[] StartScene(out Map map, out Player player)
     {
+        // RandomMapTester leaves its mock bar installed, which would hold back the completion.
+        ProgressBar.SetTestInstance(null);
         var itemSet = new GameObject("ItemSet").AddComponent<ItemSet>();
         map = new GameObject("Map").AddComponent<Map>();
         map.ItemSet = itemSet;
