@@ -31,7 +31,7 @@ public class AdsTests
     public void FlurryAdapterThroughAdsManager()
     {
         AdsManager manager = _scene.InstantiateScript<AdsManager>();
-        Send(manager, "Start");
+        manager.gameObject.SendMessage("Start");
         AbstractAdsProvider ads = manager.Provider;
         FlurryAdAgent agent = GameObject.Find("FlurryAdAgent").GetComponent<FlurryAdAgent>();
         Assert.AreEqual("PLNT-video", agent.adSpaceFullScreenAndroid);
@@ -62,7 +62,7 @@ public class AdsTests
     {
         typeof(LeadboltAdListener).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         LeadboltAdListener listener = _scene.InstantiateScript<LeadboltAdListener>(true);
-        Send(listener, "OnEnable");
+        listener.gameObject.SendMessage("OnEnable");
         Assert.IsTrue(_scene.InstantiateScript<LeadboltAdListener>(true) == null);
         LeadboltAdAgent agent = GameObject.Find("LeadboltAdAgent").GetComponent<LeadboltAdAgent>();
         Action everyEvent = () =>
@@ -74,7 +74,7 @@ public class AdsTests
         };
 
         Assert.AreEqual(10, Regex.Matches(Logged(everyEvent), @"\(\) Fired\. adType -> Video").Count);
-        Send(listener, "OnDisable");
+        listener.gameObject.SendMessage("OnDisable");
         Assert.AreEqual("", Logged(everyEvent));
     }
 
@@ -83,7 +83,7 @@ public class AdsTests
     {
         typeof(VungleAdListener).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         VungleAdListener listener = _scene.InstantiateScript<VungleAdListener>(true);
-        Send(listener, "OnEnable");
+        listener.gameObject.SendMessage("OnEnable");
         Assert.IsTrue(_scene.InstantiateScript<VungleAdListener>(true) == null);
         VungleAdAgent agent = GameObject.Find("VungleAdAgent").GetComponent<VungleAdAgent>();
         Action everyEvent = () =>
@@ -99,7 +99,7 @@ public class AdsTests
         Assert.AreEqual(5, Regex.Matches(log, @"\(\) Fired\.").Count);
         StringAssert.Contains("Error: no fill", log);
         StringAssert.Contains("watchedSeconds: 12.35, videoDurationSeconds: 30.00, isCompletedView: True", log);
-        Send(listener, "OnDisable");
+        listener.gameObject.SendMessage("OnDisable");
         Assert.AreEqual("", Logged(everyEvent));
     }
 
@@ -113,16 +113,16 @@ public class AdsTests
         Audio audio = _scene.InstantiateScript<Audio>();
         audio.SoundSourcePrefab = _scene.InstantiateScript<SoundSource>(true);
         audio.ButtonClick = new AudioClip();
-        Send(audio, "Awake");
+        audio.gameObject.SendMessage("Awake");
         UIButtonAdv button = _scene.InstantiateScript<UIButtonAdv>();
         button.Background = button.gameObject.AddComponent<UIWidget>();
         button.Background.width = 200;
         RemoveAdsButtonController controller = _scene.InstantiateScript<RemoveAdsButtonController>();
         controller.RemoveAdsButton = button;
         controller.CurrentCamera = root.gameObject.AddComponent<Camera>();
-        Send(controller, "Awake");
+        controller.gameObject.SendMessage("Awake");
         AdsManager manager = _scene.InstantiateScript<AdsManager>();
-        Send(manager, "Start");
+        manager.gameObject.SendMessage("Start");
 
         manager.Provider.ShowBannerAd(AdBannerType.Standard, AdPivot.BottomCentered, 0, 0, 30);
         Assert.IsFalse(button.Enabled);
@@ -135,7 +135,7 @@ public class AdsTests
 
         int clicks = 0;
         controller.RemoveAdsBtnClick += () => clicks++;
-        Send(button, "OnClick");
+        button.gameObject.SendMessage("OnClick");
         Assert.AreEqual(1, clicks);
         AudioSource played = audio.transform.GetChild(0).GetComponent<AudioSource>();
         Assert.IsTrue(played.isPlaying && played.clip == audio.ButtonClick);
@@ -153,19 +153,14 @@ public class AdsTests
     {
         AdsManager.ShowAds = false;
         AdsManager manager = _scene.InstantiateScript<AdsManager>();
-        Send(manager, "Start");
+        manager.gameObject.SendMessage("Start");
         Assert.IsNull(manager.Provider);
         RemoveAdsButtonController controller = _scene.InstantiateScript<RemoveAdsButtonController>();
         controller.RemoveAdsButton = _scene.InstantiateScript<UIButtonAdv>();
-        Send(controller, "Awake");
+        controller.gameObject.SendMessage("Awake");
         controller.RemoveAdsButton.Enabled = true;
         new FlurryAdapter().HideBannerAds();
         Assert.IsTrue(controller.RemoveAdsButton.Enabled);
-    }
-
-    private static void Send(MonoBehaviour script, string message)
-    {
-        script.GetType().GetMethod(message, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, null);
     }
 
     private static string Logged(Action action)

@@ -31,86 +31,59 @@ public class LeadboltAdAgent : MonoBehaviour
 
     public void AdLoaded(string adType)
     {
-        if (OnAdLoaded != null)
-        {
-            OnAdLoaded(Parse(adType));
-        }
+        Raise(OnAdLoaded, adType);
     }
 
     public void AdClicked(string adType)
     {
-        if (OnAdClicked != null)
-        {
-            OnAdClicked(Parse(adType));
-        }
+        Raise(OnAdClicked, adType);
     }
 
     public void AdClosed(string adType)
     {
-        if (OnAdClosed != null)
-        {
-            OnAdClosed(Parse(adType));
-        }
+        Raise(OnAdClosed, adType);
     }
 
     public void AdCompleted(string adType)
     {
-        if (OnAdCompleted != null)
-        {
-            OnAdCompleted(Parse(adType));
-        }
+        Raise(OnAdCompleted, adType);
     }
 
     public void AdFailed(string adType)
     {
-        if (OnAdFailed != null)
-        {
-            OnAdFailed(Parse(adType));
-        }
+        Raise(OnAdFailed, adType);
     }
 
     public void AdProgress(string adType)
     {
-        if (OnAdProgress != null)
-        {
-            OnAdProgress(Parse(adType));
-        }
+        Raise(OnAdProgress, adType);
     }
 
     public void AdAlreadyCompleted(string adType)
     {
-        if (OnAdAlreadyCompleted != null)
-        {
-            OnAdAlreadyCompleted(Parse(adType));
-        }
+        Raise(OnAdAlreadyCompleted, adType);
     }
 
     public void AdPaused(string adType)
     {
-        if (OnAdPaused != null)
-        {
-            OnAdPaused(Parse(adType));
-        }
+        Raise(OnAdPaused, adType);
     }
 
     public void AdResumed(string adType)
     {
-        if (OnAdResumed != null)
-        {
-            OnAdResumed(Parse(adType));
-        }
+        Raise(OnAdResumed, adType);
     }
 
     public void AdCached(string adType)
     {
-        if (OnAdCached != null)
-        {
-            OnAdCached(Parse(adType));
-        }
+        Raise(OnAdCached, adType);
     }
 
-    private static LeadboltAdType Parse(string adType)
+    private static void Raise(Action<LeadboltAdType> adEvent, string adType)
     {
-        return (LeadboltAdType)Enum.Parse(typeof(LeadboltAdType), adType);
+        if (adEvent != null)
+        {
+            adEvent((LeadboltAdType)Enum.Parse(typeof(LeadboltAdType), adType));
+        }
     }
 }
