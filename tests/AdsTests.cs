@@ -74,8 +74,10 @@ public class AdsTests
         };
 
         Assert.AreEqual(10, Regex.Matches(Logged(everyEvent), @"\(\) Fired\. adType -> Video").Count);
-        listener.gameObject.SendMessage("OnDisable");
+        listener.enabled = false;
         Assert.AreEqual("", Logged(everyEvent));
+        listener.enabled = true;
+        Assert.AreEqual(10, Regex.Matches(Logged(everyEvent), @"\(\) Fired\. adType -> Video").Count);
     }
 
     [Test]
@@ -99,8 +101,10 @@ public class AdsTests
         Assert.AreEqual(5, Regex.Matches(log, @"\(\) Fired\.").Count);
         StringAssert.Contains("Error: no fill", log);
         StringAssert.Contains("watchedSeconds: 12.35, videoDurationSeconds: 30.00, isCompletedView: True", log);
-        listener.gameObject.SendMessage("OnDisable");
+        listener.enabled = false;
         Assert.AreEqual("", Logged(everyEvent));
+        listener.enabled = true;
+        Assert.AreEqual(5, Regex.Matches(Logged(everyEvent), @"\(\) Fired\.").Count);
     }
 
     [Test]

@@ -46,7 +46,24 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        private bool _enabled = true;
+
+        /// <summary>
+        /// As in Unity, a change of value calls the script's OnDisable or OnEnable.
+        /// </summary>
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value)
+                {
+                    return;
+                }
+                _enabled = value;
+                Invoke(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
     }
 
     public class Transform : Component
