@@ -575,7 +575,7 @@ public class BlocksTester: BaseTest
 	{
 		// The bed tests need two supporting blocks side by side along x, at (0,95,0) and (1,95,0),
 		// because a bed spans two cells.
-		Assert.IsNotNull(_map.GetBlockData(0, 95, 0).Block == null);
+		Assert.IsTrue(_map.GetBlockData(0, 95, 0).Block == null);
 		_map.SetBlockAndRecompute(new BlockData(2), new Vector3i(0, 95, 0));
 		_map.SetBlockAndRecompute(new BlockData(2), new Vector3i(1, 95, 0));
         Assert.IsNotNull(_map.GetBlock(0, 95, 0));
@@ -796,7 +796,7 @@ public class BlocksTester: BaseTest
 	[Order(33)]
 	public void ReplaceableBlockTester()
 	{
-		Assert.IsNotNull(_map.GetBlockData(0, 65, 0).Block == null);
+		Assert.IsTrue(_map.GetBlockData(0, 65, 0).Block == null);
 		// Tall grass sits on top of the target block, so a placement on the top face lands in a
 		// replaceable cell.
 		_map.SetBlockAndRecompute(new BlockData((byte)BlockType.TallGrass), new Vector3i(0, 66, 0));

@@ -50,6 +50,7 @@ public partial class BuildingBlockTester : BaseTest {
         Assert.IsTrue(_map.PerformActionOnBlock(ray));
     }
 
+    [Test]
     public void CheckPossibilityAttachTorchOverBedSecondBlock ()
     {
         PrepareAreaForTestingMakeEmpty();
@@ -231,6 +232,7 @@ public partial class BuildingBlockTester : BaseTest {
         Ray ray = new Ray(rayFrom, rayDirection - rayFrom);
         eastSideOfBlock = new Vector3i(kOriginBlockPosition.x, kOriginBlockPosition.y + 1, kOriginBlockPosition.z + 1);
         _map.GetPositions(ray, out position, out adjacentPosition);
+        Assert.AreEqual(position, eastSideOfBlock);
         Assert.IsTrue(_map.PerformActionOnBlock(ray));
     }
 

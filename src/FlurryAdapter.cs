@@ -67,8 +67,8 @@ public class FlurryAdapter : AbstractAdsProvider
 
         FlurryAd.Instance().EnableAd();
 
-        // These handlers are added on every call. Calling StartSession twice makes each agent
-        // event fire its handler twice.
+        // These handlers are added on every call and removed by EndSession. Calling StartSession
+        // twice with no EndSession between makes each agent event fire its handler twice.
         FlurryAdAgent.OnFailedToReceiveAdInterstitial += FlurryAdAgentOnFailedToReceiveAdInterstitial;
         FlurryAdAgent.OnReceiveAdInterstitial += FlurryAdAgentOnReceiveAdInterstitial;
         FlurryAdAgent.OnPresentScreenInterstitial += FlurryAdAgentOnPresentScreenInterstitial;
@@ -173,6 +173,10 @@ public class FlurryAdapter : AbstractAdsProvider
     public override void EndSession()
     {
         FlurryAd.Instance().DisableAd();
+        FlurryAdAgent.OnFailedToReceiveAdInterstitial -= FlurryAdAgentOnFailedToReceiveAdInterstitial;
+        FlurryAdAgent.OnReceiveAdInterstitial -= FlurryAdAgentOnReceiveAdInterstitial;
+        FlurryAdAgent.OnPresentScreenInterstitial -= FlurryAdAgentOnPresentScreenInterstitial;
+        FlurryAdAgent.OnDismissScreenInterstitial -= FlurryAdAgentOnDismissScreenInterstitial;
     }
 
     #endregion

@@ -43,7 +43,7 @@ public class GridTester
     [Test]
     public void TestGetter()
     {
-        Assert.IsNotNull(grid.Get(1, 8));
+        Assert.IsTrue(grid.Get(1, 7) == 98);
     }
 
     #endregion

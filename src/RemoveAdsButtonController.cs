@@ -40,6 +40,10 @@ public class RemoveAdsButtonController : MonoBehaviour
         AdsManager.BannerAdDisplayed -= AdsManagerOnBannerAdDisplayed;
         AdsManager.BannerAdHide -= AdsManagerOnBannerAdHide;
         AdsManager.FailedToLoadBanner -= AdsManagerOnBannerAdHide;
+        if (_configLoaded != null)
+        {
+            _storeManager.ConfigLoaded -= _configLoaded;
+        }
     }
      
     #endregion
@@ -61,7 +65,8 @@ public class RemoveAdsButtonController : MonoBehaviour
         else
         {
             // Only one pending handler is kept. A second display before the config loads
-            // overwrites the field, so the earlier handler can no longer be removed.
+            // replaces the earlier handler.
+            _storeManager.ConfigLoaded -= _configLoaded;
             _configLoaded = () => OnStoreConfigLoaded(adPivot, buttonPos);
             _storeManager.ConfigLoaded += _configLoaded;
         }        

@@ -54,7 +54,7 @@ public class AdsTests
         _scene.CleanUp();
         string log = Logged(ads.PreloadFullscreenAds);
         Assert.IsFalse(ads.IsFullscreenAdsReady);
-        StringAssert.Contains("Failed To Receive Ad Interstitial: ads are disabled", log);
+        StringAssert.DoesNotContain("Failed To Receive Ad Interstitial", log);
     }
 
     [Test]
@@ -149,6 +149,23 @@ public class AdsTests
         manager.Provider.ShowBannerAd(AdBannerType.Standard, AdPivot.BottomCentered, 0, 0, 30);
         Assert.IsTrue(button.Enabled);
         new FlurryAdapter().ShowBannerAd(AdBannerType.Standard, AdPivot.BottomCentered, 0, 0, 30);
+        Assert.IsFalse(button.Enabled);
+    }
+
+    [Test]
+    public void RemoveAdsButtonDestroyedBeforeTheStoreLoadsIsLeftAlone()
+    {
+        StoreManager store = _scene.InstantiateScript<StoreManager>(true);
+        UIButtonAdv button = _scene.InstantiateScript<UIButtonAdv>();
+        RemoveAdsButtonController controller = _scene.InstantiateScript<RemoveAdsButtonController>();
+        controller.RemoveAdsButton = button;
+        controller.gameObject.SendMessage("Awake");
+        AdsManager manager = _scene.InstantiateScript<AdsManager>();
+        manager.gameObject.SendMessage("Start");
+
+        manager.Provider.ShowBannerAd(AdBannerType.Standard, AdPivot.BottomCentered, 0, 0, 30);
+        UnityEngine.Object.DestroyImmediate(controller.gameObject);
+        store.LoadConfig();
         Assert.IsFalse(button.Enabled);
     }
 
