@@ -51,7 +51,7 @@ public class BlocksTester: BaseTest
 		// than doubled.
 		if (ScriptHost.Instance == null)
 		{
-			ScriptHost scriptHost = _scriptInstantiator.InstantiateScript<ScriptHost>(true);
+			_scriptInstantiator.InstantiateScript<ScriptHost>(true);
 		}
 		
 		Audio audio = _scriptInstantiator.InstantiateScript<Audio>(false);
@@ -62,7 +62,7 @@ public class BlocksTester: BaseTest
 		audio.SoundSourcePrefab = soundSourcePrefab;
 		CallAwake(audio);
 
-		AudioContainer audioContainer = _scriptInstantiator.InstantiateScript<AudioContainer>(true);
+		_scriptInstantiator.InstantiateScript<AudioContainer>(true);
 
 		UIRoot uiRoot = _scriptInstantiator.InstantiateScript<UIRoot>(true);
 		// Both objects are named "UI", and the HUD gets its own UIRoot component.
@@ -99,7 +99,7 @@ public class BlocksTester: BaseTest
 		TimeController timeController = _scriptInstantiator.InstantiateScript<TimeController>(false);
 		CallAwake(timeController);
 
-		ThreadProcessor threadProcessor = _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+		_scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
 
 		_player = InstantiatePlayer(_scriptInstantiator, _map);
 		CallAwake(_player);

@@ -15,7 +15,7 @@ public partial class BuildingBlockTester : BaseTest
         // this test is about.
         PrepareAreaForTestingBuildFlower();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -31,7 +31,7 @@ public partial class BuildingBlockTester : BaseTest
 
         // The position out value is the cell where an item would go, not the cell that was hit.
         // The facing direction out value is not checked in these tests.
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // This expects y 71, the cell on top of the flower that the setup method puts at y 70, one
         // above the plate at 69.
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
@@ -62,7 +62,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildSnow();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -71,7 +71,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -101,7 +101,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildGrass();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -116,7 +116,7 @@ public partial class BuildingBlockTester : BaseTest
         end = new Vector3(-emptyPlatePosition.x, emptyPlatePosition.y + 1.1f, emptyPlatePosition.z - 2);
 
         Ray ray = new Ray(start, end - start);
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         // Placement is expected at (10, 70, 10), the open cell in front of the extra block at z 11
         // and above the setup block.
@@ -144,7 +144,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildDirt();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -153,7 +153,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // Only one cell of height is set up here. The ray coming down from y 72 hits the top of
         // that block, so the placement cell is y 70 and not y 71.
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 1, emptyPlatePosition.z);
@@ -167,7 +167,7 @@ public partial class BuildingBlockTester : BaseTest
 
         // Both sides are cast to byte so the values are compared as the same type. NUnit's
         // AreEqual can report boxed values of different types, such as int and byte, as unequal.
-        Assert.AreEqual((byte)_map.GetBlock(expectedPosition).Id, (byte)121);
+        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, (byte)121);
     }
 
     #endregion
@@ -180,7 +180,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildDirt();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -191,7 +191,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y, emptyPlatePosition.z + 1);
 
@@ -216,7 +216,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildDirt();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -227,7 +227,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y - 1, emptyPlatePosition.z);
 
@@ -252,7 +252,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildDirt();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -261,7 +261,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -271,7 +271,7 @@ public partial class BuildingBlockTester : BaseTest
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
 
-        Assert.AreEqual((byte)_map.GetBlock(expectedPosition).Id, (byte)78);
+        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, (byte)78);
     }
 
     #endregion
@@ -284,7 +284,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildDirt();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -293,7 +293,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y - 1, emptyPlatePosition.z);
 
@@ -317,7 +317,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildIce();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -328,7 +328,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // The expected cell is y 71, above the two-cell setup block whose top is at y 70.
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
@@ -355,7 +355,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildGlass();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -364,7 +364,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -387,7 +387,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildWorkBench();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -396,7 +396,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -420,7 +420,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildTorch();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -429,7 +429,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -452,7 +452,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildFlower();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         Vector3 start, end;
@@ -461,7 +461,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -484,7 +484,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildLadder();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -498,7 +498,7 @@ public partial class BuildingBlockTester : BaseTest
         // - 1.
         Ray ray = new Ray(new Vector3(-emptyPlatePosition.x + 0.922f, emptyPlatePosition.y + 0.1079f, emptyPlatePosition.z - 0.44f), end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // The expected cell is x 9. A ray moving along +x in world space moves toward smaller map
         // x, so the cell on the hit side of the block at x 10 is x - 1.
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y, emptyPlatePosition.z);
@@ -522,7 +522,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildFlower();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -534,7 +534,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // The expected cell is (9, 70, 10), next to the setup block at (10, 70, 10).
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
@@ -553,7 +553,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildTorch();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -563,7 +563,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -581,7 +581,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildSnowBlock();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -591,7 +591,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -611,16 +611,16 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildSnow();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
         // A block with id 2 goes at (11, 70, 10), on the far side of the snow cell at (10, 70,
         // 10).
-        Vector3i blockForDisapeare = new Vector3i(emptyPlatePosition.x + 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
+        Vector3i sideBlockPosition = new Vector3i(emptyPlatePosition.x + 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         // The final argument true is passed in the same way as every other call to
         // SetBlockAndRecompute in this file.
-        _map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), blockForDisapeare, true);
+        _map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), sideBlockPosition, true);
 
         Vector3 start, end;
         start = new Vector3(-emptyPlatePosition.x + 3, emptyPlatePosition.y + 1f, emptyPlatePosition.z);
@@ -628,7 +628,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         // The expected cell is (10, 70, 10), the snow cell itself. GetPositions goes through it to
         // the block behind, so placing there takes the snow cell's place.
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 1, emptyPlatePosition.z);
@@ -649,7 +649,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildIce();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -659,7 +659,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -677,7 +677,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildGlass();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -687,7 +687,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -705,7 +705,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildCactus();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -715,7 +715,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -733,7 +733,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildLeave();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -743,7 +743,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x - 1, emptyPlatePosition.y + 1, emptyPlatePosition.z);
 
         Assert.AreEqual(position, expectedPosition);
@@ -765,7 +765,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildWoodenDoor();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -779,7 +779,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 1, emptyPlatePosition.z + 1);
 
         Assert.AreEqual(position, expectedPosition);
@@ -795,7 +795,7 @@ public partial class BuildingBlockTester : BaseTest
         PrepareAreaForTestingMakeEmpty();
         PrepareAreaForTestingBuildWoodenDoor();
 
-        Vector3i? position, facingDirection;
+        Vector3i? position, adjacentPosition;
 
         Vector3i emptyPlatePosition = new Vector3i(10, 69, 10);
 
@@ -809,7 +809,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Ray ray = new Ray(start, end - start);
 
-        _map.GetPositions(ray, out position, out facingDirection);
+        _map.GetPositions(ray, out position, out adjacentPosition);
         Vector3i expectedPosition = new Vector3i(emptyPlatePosition.x, emptyPlatePosition.y + 2, emptyPlatePosition.z + 1);
 
         Assert.AreEqual(position, expectedPosition);

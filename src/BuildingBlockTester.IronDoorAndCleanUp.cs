@@ -21,26 +21,26 @@ public partial class BuildingBlockTester : BaseTest
         Vector3i glassCoords = new Vector3i(10, 69, 10 );
         // Ray origin sits at y + 1 and z - 3, which is two cells south of the grass placed at y +
         // 1.
-        Vector3 vector0 = new Vector3(
+        Vector3 rayStart = new Vector3(
             -glassCoords.x,
             glassCoords.y + 1,
             glassCoords.z - 3);
-        Vector3 vector1 = new Vector3(
+        Vector3 rayEnd = new Vector3(
             -glassCoords.x,
             glassCoords.y + 1,
             glassCoords.z - 2);
 
-        // Direction is vector1 - vector0, a unit step along +z with no vertical part.
-        Ray ray = new Ray(vector0, vector1 - vector0);
+        // Direction is rayEnd - rayStart, a unit step along +z with no vertical part.
+        Ray ray = new Ray(rayStart, rayEnd - rayStart);
 
-        Vector3i? block00;
-        Vector3i? block01;
-        _map.GetPositions(ray, out block00, out block01);
+        Vector3i? position;
+        Vector3i? adjacentPosition;
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         // The first free cell the ray reports before the grass is one step south of it, at (10,
         // 70, 9).
         Vector3i rightResult = new Vector3i( glassCoords.x, glassCoords.y + 1, glassCoords.z - 1 );
-        Assert.AreEqual(block00, rightResult);
+        Assert.AreEqual(position, rightResult);
 
         // Item 124 is the iron door item; one piece is enough for a single placement attempt.
         _player.Inventory[0] = new ItemStack((byte)124, 1);
@@ -119,15 +119,15 @@ public partial class BuildingBlockTester : BaseTest
         buildVector = new Vector3(-glassCoords.x, glassCoords.y, glassCoords.z);
         ray = new Ray(startVector, buildVector - startVector);
 
-        Vector3i? block00;
-        Vector3i? block01;
+        Vector3i? position;
+        Vector3i? adjacentPosition;
 
-        _map.GetPositions(ray, out block00, out block01);
+        _map.GetPositions(ray, out position, out adjacentPosition);
 
         // The free cell above the base block is at y + 1 and must be the first one the ray
         // reports.
         Vector3i rightResult = new Vector3i( glassCoords.x, glassCoords.y + 1, glassCoords.z );
-        Assert.AreEqual(block00, rightResult);
+        Assert.AreEqual(position, rightResult);
 
         _player.Inventory[0] = new ItemStack((byte)124, 1);
         _player.Inventory.CurrentItem = _player.Inventory[0];

@@ -47,7 +47,7 @@ public partial class BuildingBlockTester : BaseTest
 		// then reused.
 		if (ScriptHost.Instance == null)
 		{
-			var scriptHost = this._scriptInstantiator.InstantiateScript<ScriptHost>(true);
+			this._scriptInstantiator.InstantiateScript<ScriptHost>(true);
 		}
 		// Two objects end up named "UI": this root and the HUD below, which also gets its own root
 		// component.
@@ -71,7 +71,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.ItemSet = this._itemSet;
 		var timeController = this._scriptInstantiator.InstantiateScript<TimeController>(false);
 		this.CallAwake(timeController);
-		var threadProcessor = this._scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+		this._scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
 		this._player = this.InstantiatePlayer(this._scriptInstantiator, this._map);
 		this.CallAwake(this._player);
 		this._player.InitInventory(null, null, null);
@@ -124,7 +124,7 @@ public partial class BuildingBlockTester : BaseTest
 		// Resets the player's facing so placement does not depend on rotation left over from a
 		// previous test.
 		this._player.Rotation = Quaternion.Euler(0f, 0f, 0f);
-		var num = new[]
+		var offsets = new[]
 		{
 			-2,
 			-1,
@@ -132,7 +132,7 @@ public partial class BuildingBlockTester : BaseTest
 			1,
 			2
 		};
-		var num2 = new[]
+		var heights = new[]
 		{
 			-2,
 			-1,
@@ -143,20 +143,20 @@ public partial class BuildingBlockTester : BaseTest
 			4,
 			5
 		};
-		var vector3i = new Vector3i(10, 69, 10);
-		foreach (var i in num)
+		var center = new Vector3i(10, 69, 10);
+		foreach (var i in offsets)
 		{
-			foreach (var j in num2)
+			foreach (var j in heights)
 			{
-				foreach (var k in num)
+				foreach (var k in offsets)
 				{
-					var vector = new Vector3i(vector3i.x + i, vector3i.y + j, vector3i.z + k);
-					var block = this._map.GetBlock(vector);
+					var position = new Vector3i(center.x + i, center.y + j, center.z + k);
+					var block = this._map.GetBlock(position);
 					// Empty cells are skipped, so only existing blocks are dug. The 1f passed to
 					// DigBlock is the same for every cell.
 					if (block != null)
 					{
-						this._game.DigBlock(this._map, block, vector, 1f);
+						this._game.DigBlock(this._map, block, position, 1f);
 					}
 				}
 			}
@@ -169,7 +169,7 @@ public partial class BuildingBlockTester : BaseTest
 	/// </summary>
 	private void PrepareAreaForTestingRemoveBlockUnderFlatTerrain()
 	{
-		var num = new[]
+		var offsets = new[]
 		{
 			-2,
 			-1,
@@ -177,25 +177,25 @@ public partial class BuildingBlockTester : BaseTest
 			1,
 			2
 		};
-		var array = new[]
+		var depths = new[]
 		{
 			0,
 			-1,
 			-2,
 			-3
 		};
-		var vector3i = new Vector3i(10, 69, 10);
-		foreach (var i in num)
+		var center = new Vector3i(10, 69, 10);
+		foreach (var i in offsets)
 		{
-			foreach (var j in array)
+			foreach (var j in depths)
 			{
-				foreach (var k in num)
+				foreach (var k in offsets)
 				{
-					var vector = new Vector3i(vector3i.x + i, vector3i.y + j, vector3i.z + k);
-					var block = this._map.GetBlock(vector);
+					var position = new Vector3i(center.x + i, center.y + j, center.z + k);
+					var block = this._map.GetBlock(position);
 					if (block != null)
 					{
-						this._game.DigBlock(this._map, block, vector, 1f);
+						this._game.DigBlock(this._map, block, position, 1f);
 					}
 				}
 			}
@@ -208,14 +208,14 @@ public partial class BuildingBlockTester : BaseTest
 	/// </summary>
 	private void PrepareAreaForTestingBuildTorch()
 	{
-		var vector = new Vector3i(10, 69, 10);
+		var basePosition = new Vector3i(10, 69, 10);
 		// World x is negated in ray space, here and in every ray below. For (10, 69, 10) the ray
 		// runs from (-10, 72, 10) toward (-10, 71, 10), which gives a direction of (0, -1, 0).
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		// The block must be set before UseItem so the downward ray has a surface to hit.
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		// A stack of 64, so one use still leaves items for the next placement in the test.
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -224,10 +224,10 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildFlower()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(122, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -240,11 +240,11 @@ public partial class BuildingBlockTester : BaseTest
 	/// </summary>
 	private void PrepareAreaForTestingBuildBed()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), new Vector3i(vector.x, vector.y, vector.z + 1), true);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), new Vector3i(basePosition.x, basePosition.y, basePosition.z + 1), true);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(125, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -253,10 +253,10 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildGrass()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(121, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -265,10 +265,10 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildWorkBench()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		// A single item, so the stack is spent after one placement.
 		this._player.Inventory[0] = new ItemStack(58, 1);
@@ -282,10 +282,10 @@ public partial class BuildingBlockTester : BaseTest
 	/// </summary>
 	private void PrepareAreaForTestingBuildLadder()
 	{
-		var vector = new Vector3i(10, 69, 9);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		var start = new Vector3(-vector.x, vector.y, vector.z + 4);
-		var end = new Vector3(-vector.x, vector.y, vector.z + 3);
+		var basePosition = new Vector3i(10, 69, 9);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		var start = new Vector3(-basePosition.x, basePosition.y, basePosition.z + 4);
+		var end = new Vector3(-basePosition.x, basePosition.y, basePosition.z + 3);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(76, 1);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -294,12 +294,12 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildWoodenDoor()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		// The door setups start one cell higher, at y + 4 toward y + 3. The direction is still
 		// straight down.
-		var start = new Vector3(-vector.x, vector.y + 4, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 3, vector.z);
+		var start = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(123, 1);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -308,10 +308,10 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildIronDoor()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
-		var start = new Vector3(-vector.x, vector.y + 4, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 3, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
+		var start = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._player.Inventory[0] = new ItemStack(124, 1);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
@@ -320,11 +320,11 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildIce()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(80, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -332,11 +332,11 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildLeave()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(18, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -347,17 +347,17 @@ public partial class BuildingBlockTester : BaseTest
 	/// </summary>
 	private void PrepareAreaForTestingBuildDirt()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		this._map.SetBlockAndRecompute(new BlockData(3, 0, 1, 1), vector, true);
+		var basePosition = new Vector3i(10, 69, 10);
+		this._map.SetBlockAndRecompute(new BlockData(3, 0, 1, 1), basePosition, true);
 	}
 
 	private void PrepareAreaForTestingBuildSnow()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(78, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -365,11 +365,11 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildSnowBlock()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(79, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -377,11 +377,11 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildGlass()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(20, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -389,11 +389,11 @@ public partial class BuildingBlockTester : BaseTest
 
 	private void PrepareAreaForTestingBuildCactus()
 	{
-		var vector = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector.x, vector.y + 3, vector.z);
-		var end = new Vector3(-vector.x, vector.y + 2, vector.z);
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), vector, true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		this._player.Inventory[0] = new ItemStack(81, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
@@ -404,27 +404,27 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildGrass();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
 		// The ray travels along +z at height y + 1, from z 7 toward z 8. It reaches the face of
 		// the block at (10, 70, 10) that looks toward lower z.
-		var start = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 3);
-		var end = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 2);
+		var start = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 3);
+		var end = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 2);
 		var ray = new Ray(start, end - start);
 		// The first output is the cell the ray's use would target. The second is not checked by
 		// these tests.
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z - 1);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z - 1);
+		Assert.AreEqual(position, expectedPosition);
 		// A stack of 64 is put in slot 0 and selected before the second use.
 		this._player.Inventory[0] = new ItemStack(3, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z);
+		expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z);
 		// Checks the block at the grass's own cell (10, 70, 10) instead of the targeted cell (10,
 		// 70, 9).
-		Assert.IsTrue(this._map.GetBlock(vector3i2).Id == 3);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition).Id == 3);
 	}
 
 	[Test]
@@ -432,20 +432,20 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildTorch();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector3i.x, vector3i.y + 3, vector3i.z);
-		var end = new Vector3(-vector3i.x, vector3i.y + 2, vector3i.z);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 2, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 2, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		// Uses the item the setup already selected. The slot still holds items after the first
 		// placement.
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		// An empty target cell after UseItem means the placement was refused.
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -453,18 +453,18 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildTorch();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
 		// Because x is negated, -x + 3 is the world side with lower x. The cell expected is x - 1.
-		var start = new Vector3(-vector3i.x + 3, vector3i.y + 1, vector3i.z);
-		var end = new Vector3(-vector3i.x + 2, vector3i.y + 1, vector3i.z);
+		var start = new Vector3(-basePosition.x + 3, basePosition.y + 1, basePosition.z);
+		var end = new Vector3(-basePosition.x + 2, basePosition.y + 1, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x - 1, vector3i.y + 1, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x - 1, basePosition.y + 1, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -472,19 +472,19 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildTorch();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
 		// The mirror case: -(x + 3) is the world side with higher x, and the cell expected is x +
 		// 1.
-		var start = new Vector3(-(vector3i.x + 3), vector3i.y + 1, vector3i.z);
-		var end = new Vector3(-(vector3i.x + 2), vector3i.y + 1, vector3i.z);
+		var start = new Vector3(-(basePosition.x + 3), basePosition.y + 1, basePosition.z);
+		var end = new Vector3(-(basePosition.x + 2), basePosition.y + 1, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x + 1, vector3i.y + 1, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x + 1, basePosition.y + 1, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -492,17 +492,17 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildTorch();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 3);
-		var end = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 2);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 3);
+		var end = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 2);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z - 1);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z - 1);
+		Assert.AreEqual(position, expectedPosition);
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -510,47 +510,47 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildTorch();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z + 3);
-		var end = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z + 2);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z + 3);
+		var end = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z + 2);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z + 1);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z + 1);
+		Assert.AreEqual(position, expectedPosition);
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
 	public void CheckPossibilityAttachTorchUnderAnotherTorch()
 	{
 		this.PrepareAreaForTestingMakeEmpty();
-		var vector = new Vector3i(10, 69, 10);
+		var basePosition = new Vector3i(10, 69, 10);
 		// The base block is lifted to y + 4, so the first placement sits on its side instead of on
 		// top.
-		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), new Vector3i(vector.x, vector.y + 4, vector.z), true);
+		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), new Vector3i(basePosition.x, basePosition.y + 4, basePosition.z), true);
 		// Only CurrentItem is set here. Slot 0 is not touched.
 		this._player.Inventory.CurrentItem = new ItemStack(90, 64);
-		var start = new Vector3(-vector.x, vector.y + 4, vector.z + 3);
-		var end = new Vector3(-vector.x, vector.y + 4, vector.z + 2);
+		var start = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z + 3);
+		var end = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z + 2);
 		var ray = new Ray(start, end - start);
 		// The ray moves along -z at y + 4 and hits the base block's z + 1 face. The item is
 		// expected at (10, 73, 11).
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.AreEqual(this._map.GetBlock(vector.x, vector.y + 4, vector.z + 1).Id, (byte)90);
-		Vector3i? vector2;
-		Vector3i? vector3;
-		start = new Vector3(-vector.x, vector.y + 2, vector.z + 1);
-		end = new Vector3(-vector.x, vector.y + 3, vector.z + 1);
+		Assert.AreEqual(this._map.GetBlock(basePosition.x, basePosition.y + 4, basePosition.z + 1).Id, (byte)90);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		start = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z + 1);
+		end = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z + 1);
 		// The origin is offset by small fractions into the cell at (10, 71, 11), and the direction
 		// is (0, 1, 0), straight up. The ray then meets the underside of the item placed above,
 		// and the target is the cell below it, (10, 72, 11).
-		ray = new Ray(new Vector3(-vector.x - 0.041f, vector.y + 2 + 0.21f, vector.z + 0.75f), end - start);
-		this._map.GetPositions(ray, out vector2, out vector3);
-		var expected = new Vector3i(vector.x, vector.y + 3, vector.z + 1);
-		Assert.AreEqual(vector2, expected);
+		ray = new Ray(new Vector3(-basePosition.x - 0.041f, basePosition.y + 2 + 0.21f, basePosition.z + 0.75f), end - start);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expected = new Vector3i(basePosition.x, basePosition.y + 3, basePosition.z + 1);
+		Assert.AreEqual(position, expected);
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		Assert.IsTrue(this._map.GetBlock(expected) == null);
 	}
@@ -560,22 +560,22 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildFlower();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
 		// Shifted 0.1 toward lower z so the downward ray passes just beside the cell's centre
 		// line. The target is still the cell holding the flower, (10, 70, 10).
-		var start = new Vector3(-vector3i.x, vector3i.y + 3, vector3i.z - 0.1f);
-		var end = new Vector3(-vector3i.x, vector3i.y + 2, vector3i.z - 0.1f);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z - 0.1f);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z - 0.1f);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		// The refusal is shown by the flower's id still being in that cell after UseItem.
-		Assert.IsTrue(this._map.GetBlock(vector3i2).Id == 122);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition).Id == 122);
 	}
 
 	[Test]
@@ -583,21 +583,21 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildFlower();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
 		// Straight down onto the flower, so the target is the cell above it at y + 2. That cell
 		// must stay empty.
-		var start = new Vector3(-vector3i.x, vector3i.y + 3, vector3i.z);
-		var end = new Vector3(-vector3i.x, vector3i.y + 2, vector3i.z);
+		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
+		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 2, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 2, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -605,19 +605,19 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildFlower();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector3i.x + 3, vector3i.y + 1, vector3i.z);
-		var end = new Vector3(-vector3i.x + 2, vector3i.y + 1, vector3i.z);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x + 3, basePosition.y + 1, basePosition.z);
+		var end = new Vector3(-basePosition.x + 2, basePosition.y + 1, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x - 1, vector3i.y + 1, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x - 1, basePosition.y + 1, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -625,19 +625,19 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildFlower();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-(vector3i.x + 3), vector3i.y + 1, vector3i.z);
-		var end = new Vector3(-(vector3i.x + 2), vector3i.y + 1, vector3i.z);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-(basePosition.x + 3), basePosition.y + 1, basePosition.z);
+		var end = new Vector3(-(basePosition.x + 2), basePosition.y + 1, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x + 1, vector3i.y + 1, vector3i.z);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x + 1, basePosition.y + 1, basePosition.z);
+		Assert.AreEqual(position, expectedPosition);
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 
 	[Test]
@@ -645,18 +645,18 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		this.PrepareAreaForTestingMakeEmpty();
 		this.PrepareAreaForTestingBuildFlower();
-		Vector3i? vector;
-		Vector3i? vector2;
-		var vector3i = new Vector3i(10, 69, 10);
-		var start = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 3);
-		var end = new Vector3(-vector3i.x, vector3i.y + 1, vector3i.z - 2);
+		Vector3i? position;
+		Vector3i? adjacentPosition;
+		var basePosition = new Vector3i(10, 69, 10);
+		var start = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 3);
+		var end = new Vector3(-basePosition.x, basePosition.y + 1, basePosition.z - 2);
 		var ray = new Ray(start, end - start);
-		this._map.GetPositions(ray, out vector, out vector2);
-		var vector3i2 = new Vector3i(vector3i.x, vector3i.y + 1, vector3i.z - 1);
-		Assert.AreEqual(vector, vector3i2);
+		this._map.GetPositions(ray, out position, out adjacentPosition);
+		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z - 1);
+		Assert.AreEqual(position, expectedPosition);
 		this._player.Inventory[0] = new ItemStack(90, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.IsTrue(this._map.GetBlock(vector3i2) == null);
+		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
 	}
 }

@@ -43,11 +43,11 @@ public class DestroyBlockTester : BaseTest
         audio.SoundSourcePrefab    = soundSource;
         CallAwake(audio);
         
-		AudioContainer audioContainer = _scriptInstantiator.InstantiateScript<AudioContainer>(true);
+		_scriptInstantiator.InstantiateScript<AudioContainer>(true);
 		// The script host is created only when no instance exists yet, so repeated setups do not
 		// add a second one.
 		if (ScriptHost.Instance==null) {
-			ScriptHost scriptHost      = _scriptInstantiator.InstantiateScript<ScriptHost>(true);
+			_scriptInstantiator.InstantiateScript<ScriptHost>(true);
 		}
         HUD         hud               = _scriptInstantiator.InstantiateScript<HUD>(false);
         // The HUD needs a UIRoot component and the name "UI" before other code can find it.
@@ -72,7 +72,7 @@ public class DestroyBlockTester : BaseTest
         _map.ItemSet                  = _itemSet;
         TimeController timeController = _scriptInstantiator.InstantiateScript<TimeController>(false);
         CallAwake(timeController);
-        ThreadProcessor threadProcessor = _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+        _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
 
         // This real player is the one whose inventory the tests fill and whose items UseItem
         // places.
@@ -153,14 +153,14 @@ public class DestroyBlockTester : BaseTest
             {
                 foreach (int q in zOrder)
                 {
-                    Vector3i check = new Vector3i(flatCoords.x + i, flatCoords.y + j, flatCoords.z + q);
-                    var b = _map.GetBlock(check);
+                    Vector3i cell = new Vector3i(flatCoords.x + i, flatCoords.y + j, flatCoords.z + q);
+                    var block = _map.GetBlock(cell);
                     // Empty cells give null and are skipped, because DigBlock is called only on
                     // blocks that exist.
-                    if (b != null)
+                    if (block != null)
                     {
                         _game.DigBlock(_map,
-                            b, check);
+                            block, cell);
                     }
                 }
             }
@@ -347,9 +347,9 @@ public class DestroyBlockTester : BaseTest
         // The grass is checked first, so a later null at y + 1 shows it was removed because the
         // dirt went, not because it was never placed.
         Assert.AreEqual(_map.GetBlock(checkUp).Id, (byte)121);
-        Vector3i block = new Vector3i(flatCoords.x, flatCoords.y, flatCoords.z);
-        Block block1 = _map.GetBlock(block);
-        _game.DigBlock(_map, block1, block);
+        Vector3i coordsDown = new Vector3i(flatCoords.x, flatCoords.y, flatCoords.z);
+        Block block = _map.GetBlock(coordsDown);
+        _game.DigBlock(_map, block, coordsDown);
         Assert.IsTrue(_map.GetBlock(checkUp) == null);
     }
 

@@ -53,13 +53,13 @@ public class FlatMapTester : BaseTest
 
         CallAwake(audio);
 
-        var audioContainer = _scriptInstantiator.InstantiateScript<AudioContainer>(true);
+        _scriptInstantiator.InstantiateScript<AudioContainer>(true);
 
         // ScriptHost is created only when no instance exists yet, so a host left from an earlier
         // fixture is reused.
         if (ScriptHost.Instance == null)
         {
-            var script = _scriptInstantiator.InstantiateScript<ScriptHost>(true);
+            _scriptInstantiator.InstantiateScript<ScriptHost>(true);
         }
 
         var hud = _scriptInstantiator.InstantiateScript<HUD>(false);
@@ -88,7 +88,7 @@ public class FlatMapTester : BaseTest
 
         CallAwake(time);
 
-        var threadProcessor = _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+        _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
 
         _player = InstantiatePlayer(_scriptInstantiator, _map);
 
@@ -185,8 +185,8 @@ public class FlatMapTester : BaseTest
         // was already empty.
         var originalBlockIsEmpty = _map.GetBlockData(1, 35, 1).IsEmpty; 
         _map.RemoveBlock(new Vector3i(1, 35, 1));
-        var block1 = _map.GetBlockData(1, 35, 1);
-        Assert.IsTrue(block1.IsEmpty && !originalBlockIsEmpty);
+        var blockData = _map.GetBlockData(1, 35, 1);
+        Assert.IsTrue(blockData.IsEmpty && !originalBlockIsEmpty);
     }
 
     [Test]

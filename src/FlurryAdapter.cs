@@ -57,12 +57,12 @@ public class FlurryAdapter : AbstractAdsProvider
         {
             // Nothing is instantiated when an agent is already in the scene, so that agent keeps
             // its own ids and test mode.
-            GameObject FlurryAdAgent = GameObject.Instantiate(Resources.Load("FlurryAdAgent")) as GameObject;
+            GameObject agentObject = GameObject.Instantiate(Resources.Load("FlurryAdAgent")) as GameObject;
 
-            FlurryAdAgent.GetComponent<FlurryAdAgent>().adSpaceTopBannerAndroid = BannerId;
-            FlurryAdAgent.GetComponent<FlurryAdAgent>().adSpaceFullScreenAndroid = FullscreenId;
-            FlurryAdAgent.GetComponent<FlurryAdAgent>().apiKeyAndroid = "YOUR_FLURRY_API_KEY";
-            FlurryAdAgent.GetComponent<FlurryAdAgent>().testMode = isTestMode;
+            agentObject.GetComponent<FlurryAdAgent>().adSpaceTopBannerAndroid = BannerId;
+            agentObject.GetComponent<FlurryAdAgent>().adSpaceFullScreenAndroid = FullscreenId;
+            agentObject.GetComponent<FlurryAdAgent>().apiKeyAndroid = "YOUR_FLURRY_API_KEY";
+            agentObject.GetComponent<FlurryAdAgent>().testMode = isTestMode;
         }
 
         FlurryAd.Instance().EnableAd();

@@ -47,11 +47,11 @@ public class InventoryTester : BaseTest
 
         CallAwake(audio);
 
-        var audioContainer = _scriptInstantiator.InstantiateScript<AudioContainer>(true);
+        _scriptInstantiator.InstantiateScript<AudioContainer>(true);
 
         if (ScriptHost.Instance == null)
         {
-            var script = _scriptInstantiator.InstantiateScript<ScriptHost>(true);
+            _scriptInstantiator.InstantiateScript<ScriptHost>(true);
         }
 
         var hud = _scriptInstantiator.InstantiateScript<HUD>(false);
@@ -78,7 +78,7 @@ public class InventoryTester : BaseTest
 
         CallAwake(time);
 
-        var threadProcessor = _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+        _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
 
         _player = InstantiatePlayer(_scriptInstantiator, _map);
 

@@ -316,12 +316,12 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
     /// The cell in front of the face the ray strikes, and the struck cell; null for both when it
     /// strikes nothing.
     /// </summary>
-    public void GetPositions(Ray ray, out Vector3i? position, out Vector3i? second)
+    public void GetPositions(Ray ray, out Vector3i? position, out Vector3i? struckCell)
     {
         Vector3i cell, normal;
         bool hit = Pick(ray, out cell, out normal);
         position = hit ? cell + normal : (Vector3i?)null;
-        second = hit ? cell : (Vector3i?)null;
+        struckCell = hit ? cell : (Vector3i?)null;
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class RandomMapTester : BaseTest
         // ScriptHost is a singleton that can outlive a single test, so a second instance is only
         // created when none exists yet.
         if (ScriptHost.Instance == null) {
-            var scriptHost = _scriptInstantiator.InstantiateScript<ScriptHost>(true);
+            _scriptInstantiator.InstantiateScript<ScriptHost>(true);
         }
 
         var audio = _scriptInstantiator.InstantiateScript<Audio>(false);
@@ -40,7 +40,7 @@ public class RandomMapTester : BaseTest
         CallAwake(pfSoundSource);
         audio.SoundSourcePrefab = pfSoundSource;
         CallAwake(audio);
-        var audioContainer = _scriptInstantiator.InstantiateScript<AudioContainer>(true);
+        _scriptInstantiator.InstantiateScript<AudioContainer>(true);
         var ui = _scriptInstantiator.InstantiateScript<UIRoot>(true);
         ui.gameObject.name = "UI";
         var hud = _scriptInstantiator.InstantiateScript<HUD>(false);
@@ -66,7 +66,7 @@ public class RandomMapTester : BaseTest
         CallAwake(_entities);
         var time = _scriptInstantiator.InstantiateScript<TimeController>(false);
         CallAwake(time);
-        var threads = _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
+        _scriptInstantiator.InstantiateScript<ThreadProcessor>(true);
         _player = InstantiatePlayer (_scriptInstantiator, _map);
         CallAwake(_player);
         _player.InitInventory(null, null, null);
