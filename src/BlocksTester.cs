@@ -199,7 +199,7 @@ public class BlocksTester: BaseTest
 		var normal = new Vector3(0, 55, 0);
 		var ray = new Ray(position, normal - position);
 
-		var itemstack = new ItemStack(90, 64);
+		var itemstack = new ItemStack(Block.Torch, 64);
 
 		_player.Inventory[0] = itemstack;
 		_player.Inventory.CurrentItem = _player.Inventory[0];

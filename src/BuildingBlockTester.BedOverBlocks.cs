@@ -31,7 +31,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart2 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z + 1);
 		UnityEngine.Vector3 rayEnd2 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z + 1);
 		UnityEngine.Ray ray2 = new UnityEngine.Ray(rayStart2, rayEnd2 - rayStart2);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		// The second item goes on the neighbouring cell at z+1, one level lower than the stack on
 		// area. This leaves the two cells of the footprint uneven and occupied by different
@@ -53,7 +53,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart2 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z + 1);
 		UnityEngine.Vector3 rayEnd2 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z + 1);
 		UnityEngine.Ray ray2 = new UnityEngine.Ray(rayStart2, rayEnd2 - rayStart2);
-		_player.Inventory[0] = new ItemStack(90, 64);
+		_player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray2, _player.Inventory.CurrentItem);
 	}
@@ -110,7 +110,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart2 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z + 1);
 		UnityEngine.Vector3 rayEnd2 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z + 1);
 		UnityEngine.Ray ray2 = new UnityEngine.Ray(rayStart2, rayEnd2 - rayStart2);
-		_player.Inventory[0] = new ItemStack(121, 64);
+		_player.Inventory[0] = new ItemStack(Block.Grass, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray2, _player.Inventory.CurrentItem);
 	}
@@ -129,7 +129,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart2 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z + 1);
 		UnityEngine.Vector3 rayEnd2 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z + 1);
 		UnityEngine.Ray ray2 = new UnityEngine.Ray(rayStart2, rayEnd2 - rayStart2);
-		_player.Inventory[0] = new ItemStack(78, 64);
+		_player.Inventory[0] = new ItemStack(Block.Snow, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray2, _player.Inventory.CurrentItem);
 	}
@@ -192,7 +192,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart2 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z + 1);
 		UnityEngine.Vector3 rayEnd2 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z + 1);
 		UnityEngine.Ray ray2 = new UnityEngine.Ray(rayStart2, rayEnd2 - rayStart2);
-		_player.Inventory[0] = new ItemStack(123, 64);
+		_player.Inventory[0] = new ItemStack(Block.WoodenDoor, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray2, _player.Inventory.CurrentItem);
 	}
@@ -245,7 +245,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -259,12 +259,12 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		PrepareAreaForTestingMakeEmpty();
 		Vector3i area = new Vector3i(10, 69, 10);
-		_map.SetBlockAndRecompute(new BlockData(79, 0, 1, 1), area, true);
-		_map.SetBlockAndRecompute(new BlockData(79, 0, 1, 1), new Vector3i(area.x, area.y, area.z + 1), true);
+		_map.SetBlockAndRecompute(new BlockData(Block.SnowBlock, 0, 1, 1), area, true);
+		_map.SetBlockAndRecompute(new BlockData(Block.SnowBlock, 0, 1, 1), new Vector3i(area.x, area.y, area.z + 1), true);
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -284,7 +284,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -303,7 +303,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -320,7 +320,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -337,7 +337,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -349,12 +349,12 @@ public partial class BuildingBlockTester : BaseTest
 	{
 		PrepareAreaForTestingMakeEmpty();
 		Vector3i area = new Vector3i(10, 69, 10);
-		_map.SetBlockAndRecompute(new BlockData(90, 0, 1, 1), area, true);
-		_map.SetBlockAndRecompute(new BlockData(90, 0, 1, 1), new Vector3i(area.x, area.y, area.z + 1), true);
+		_map.SetBlockAndRecompute(new BlockData(Block.Torch, 0, 1, 1), area, true);
+		_map.SetBlockAndRecompute(new BlockData(Block.Torch, 0, 1, 1), new Vector3i(area.x, area.y, area.z + 1), true);
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 2, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 1, area.z);
@@ -373,7 +373,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		// The same ray is reused after placing, so whatever now stands in that column must accept
@@ -392,7 +392,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		// The check is made at y+2 because the surface is the block at y+1. Null there means the
@@ -410,7 +410,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);
@@ -428,7 +428,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);
@@ -446,7 +446,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);
@@ -463,7 +463,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);
@@ -480,7 +480,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);
@@ -497,7 +497,7 @@ public partial class BuildingBlockTester : BaseTest
 		UnityEngine.Vector3 rayStart1 = new UnityEngine.Vector3(-area.x, area.y + 4, area.z);
 		UnityEngine.Vector3 rayEnd1 = new UnityEngine.Vector3(-area.x, area.y + 3, area.z);
 		UnityEngine.Ray ray1 = new UnityEngine.Ray(rayStart1, rayEnd1 - rayStart1);
-		_player.Inventory[0] = new ItemStack(125, 64);
+		_player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray1, _player.Inventory.CurrentItem);
 		Vector3i areaTop = new Vector3i(area.x, area.y + 2, area.z);

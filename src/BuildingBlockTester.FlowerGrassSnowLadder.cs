@@ -160,14 +160,14 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(121, 64);
+        _player.Inventory[0] = new ItemStack(Block.Grass, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
 
         // Both sides are cast to byte so the values are compared as the same type. NUnit's
         // AreEqual can report boxed values of different types, such as int and byte, as unequal.
-        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, (byte)121);
+        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, Block.Grass);
     }
 
     #endregion
@@ -197,7 +197,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(121, 64);
+        _player.Inventory[0] = new ItemStack(Block.Grass, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -233,7 +233,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(121, 64);
+        _player.Inventory[0] = new ItemStack(Block.Grass, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -266,12 +266,12 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
 
-        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, (byte)78);
+        Assert.AreEqual(_map.GetBlock(expectedPosition).Id, Block.Snow);
     }
 
     #endregion
@@ -299,7 +299,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -335,7 +335,7 @@ public partial class BuildingBlockTester : BaseTest
         Assert.AreEqual(position, expectedPosition);
 
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -369,7 +369,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -401,7 +401,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         // This test does not call UseItem. It checks that PerformActionOnBlock returns true for
@@ -434,7 +434,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);
@@ -466,7 +466,7 @@ public partial class BuildingBlockTester : BaseTest
 
         Assert.AreEqual(position, expectedPosition);
 
-        _player.Inventory[0] = new ItemStack(78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
 
         _map.UseItem(ray, _player.Inventory.CurrentItem);

@@ -52,7 +52,7 @@ public partial class BuildingBlockTester : BaseTest
 
         rightResult = new Vector3i( glassCoords.x, glassCoords.y + 1, glassCoords.z );
         // The grass (id 121) must still be in place after the door attempt.
-        Assert.AreEqual(_map.GetBlock(rightResult).Id, (byte)121);
+        Assert.AreEqual(_map.GetBlock(rightResult).Id, Block.Grass);
     }
 
     [Test]
@@ -110,7 +110,7 @@ public partial class BuildingBlockTester : BaseTest
 
         // Item 90 is placed by a ray travelling +z at y + 2, so it lands against the side of the
         // raised block; 64 keeps the stack from running out.
-        _player.Inventory[0] = new ItemStack((byte)90, 64);
+        _player.Inventory[0] = new ItemStack(Block.Torch, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
         _map.UseItem(ray, _player.Inventory.CurrentItem);
 

@@ -462,7 +462,7 @@ public partial class BuildingBlockTester :BaseTest {
 		
 			// The held stack is set to item id 90 with 64 items and made current. UseItem then
 			// acts with that item rather than whatever the player held before.
-			_player.Inventory[0] = new ItemStack(90,64);
+			_player.Inventory[0] = new ItemStack(Block.Torch,64);
 			_player.Inventory.CurrentItem = _player.Inventory[0];
 			_map.UseItem(ray, _player.Inventory.CurrentItem);
 			// A null block at the collision cell means nothing was placed. These ice tests check
@@ -491,7 +491,7 @@ public partial class BuildingBlockTester :BaseTest {
 			
 			Assert.AreEqual(collisionResult, expectedPoint);
 		
-			_player.Inventory[0] = new ItemStack(90,64);
+			_player.Inventory[0] = new ItemStack(Block.Torch,64);
 			_player.Inventory.CurrentItem = _player.Inventory[0];
 			_map.UseItem(ray, _player.Inventory.CurrentItem);
 			Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -518,7 +518,7 @@ public partial class BuildingBlockTester :BaseTest {
 			
 			Assert.AreEqual(collisionResult, expectedPoint);
 		
-			_player.Inventory[0] = new ItemStack(90,64);
+			_player.Inventory[0] = new ItemStack(Block.Torch,64);
 			_player.Inventory.CurrentItem = _player.Inventory[0];
 			_map.UseItem(ray, _player.Inventory.CurrentItem);
 			Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -543,7 +543,7 @@ public partial class BuildingBlockTester :BaseTest {
 			
 			Assert.AreEqual(collisionResult, expectedPoint);
 		
-			_player.Inventory[0] = new ItemStack(90,64);
+			_player.Inventory[0] = new ItemStack(Block.Torch,64);
 			_player.Inventory.CurrentItem = _player.Inventory[0];
 			_map.UseItem(ray, _player.Inventory.CurrentItem);
 			Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -568,7 +568,7 @@ public partial class BuildingBlockTester :BaseTest {
 			
 			Assert.AreEqual(collisionResult, expectedPoint);
 		
-			_player.Inventory[0] = new ItemStack(90,64);
+			_player.Inventory[0] = new ItemStack(Block.Torch,64);
 			_player.Inventory.CurrentItem = _player.Inventory[0];
 			_map.UseItem(ray, _player.Inventory.CurrentItem);
 			Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -595,7 +595,7 @@ public partial class BuildingBlockTester :BaseTest {
 		
 		Assert.AreEqual(collisionResult, expectedPoint);
 		
-		_player.Inventory[0] = new ItemStack(90,64);
+		_player.Inventory[0] = new ItemStack(Block.Torch,64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray, _player.Inventory.CurrentItem);
 		// The leaves, cactus and glass tests share the ice layout heights. Each checks that item
@@ -624,7 +624,7 @@ public partial class BuildingBlockTester :BaseTest {
 		
 		Assert.AreEqual(collisionResult, expectedPoint);
 		
-		_player.Inventory[0] = new ItemStack(90,64);
+		_player.Inventory[0] = new ItemStack(Block.Torch,64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray, _player.Inventory.CurrentItem);
 		Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -651,7 +651,7 @@ public partial class BuildingBlockTester :BaseTest {
 		
 		Assert.AreEqual(collisionResult, expectedPoint);
 		
-		_player.Inventory[0] = new ItemStack(90,64);
+		_player.Inventory[0] = new ItemStack(Block.Torch,64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray, _player.Inventory.CurrentItem);
 		Assert.IsTrue(_map.GetBlock(expectedPoint) == null);
@@ -678,13 +678,13 @@ public partial class BuildingBlockTester :BaseTest {
 		
 		Assert.AreEqual(collisionResult, expectedPoint);
 		
-		_player.Inventory[0] = new ItemStack(90,64);
+		_player.Inventory[0] = new ItemStack(Block.Torch,64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray, _player.Inventory.CurrentItem);
 		// For snow, the collision cell is y+2, but the item ends up at y+1, the snow cell itself.
 		// The placement replaces the snow instead of filling the cell in front of it.
 		expectedPoint = new Vector3i(pos.x, pos.y + 1, pos.z);
-		Assert.IsTrue(_map.GetBlock(expectedPoint).Id == 90);
+		Assert.IsTrue(_map.GetBlock(expectedPoint).Id == Block.Torch);
 	}
 	
 	[Test] public void CheckPossibilityAttachTorchHigherAndAsideFromSnow(){
@@ -712,13 +712,13 @@ public partial class BuildingBlockTester :BaseTest {
 		
 		Assert.AreEqual(collisionResult, expectedPoint);
 		
-		_player.Inventory[0] = new ItemStack(90,64);
+		_player.Inventory[0] = new ItemStack(Block.Torch,64);
 		_player.Inventory.CurrentItem = _player.Inventory[0];
 		_map.UseItem(ray, _player.Inventory.CurrentItem);
 		expectedPoint = new Vector3i(pos.x, pos.y + 1, pos.z);
 		// Id 90 must stand at the snow's position after use, so the snow is replaced when
 		// approached from the side as well.
-		Assert.IsTrue(_map.GetBlock(expectedPoint).Id == 90);
+		Assert.IsTrue(_map.GetBlock(expectedPoint).Id == Block.Torch);
 	}
 
 	[Test] public void CheckPossibilityAttachFlowerOverDirt(){

@@ -217,7 +217,7 @@ public partial class BuildingBlockTester : BaseTest
 		// The block must be set before UseItem so the downward ray has a surface to hit.
 		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
 		// A stack of 64, so one use still leaves items for the next placement in the test.
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -246,7 +246,7 @@ public partial class BuildingBlockTester : BaseTest
 		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
 		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._player.Inventory[0] = new ItemStack(125, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Bed, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -258,7 +258,7 @@ public partial class BuildingBlockTester : BaseTest
 		var start = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
 		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._player.Inventory[0] = new ItemStack(121, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Grass, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -301,7 +301,7 @@ public partial class BuildingBlockTester : BaseTest
 		var start = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z);
 		var end = new Vector3(-basePosition.x, basePosition.y + 3, basePosition.z);
 		var ray = new Ray(start, end - start);
-		this._player.Inventory[0] = new ItemStack(123, 1);
+		this._player.Inventory[0] = new ItemStack(Block.WoodenDoor, 1);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -358,7 +358,7 @@ public partial class BuildingBlockTester : BaseTest
 		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
-		this._player.Inventory[0] = new ItemStack(78, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Snow, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -370,7 +370,7 @@ public partial class BuildingBlockTester : BaseTest
 		var end = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z);
 		var ray = new Ray(start, end - start);
 		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), basePosition, true);
-		this._player.Inventory[0] = new ItemStack(79, 64);
+		this._player.Inventory[0] = new ItemStack(Block.SnowBlock, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 	}
@@ -532,14 +532,14 @@ public partial class BuildingBlockTester : BaseTest
 		// top.
 		this._map.SetBlockAndRecompute(new BlockData(2, 0, 1, 1), new Vector3i(basePosition.x, basePosition.y + 4, basePosition.z), true);
 		// Only CurrentItem is set here. Slot 0 is not touched.
-		this._player.Inventory.CurrentItem = new ItemStack(90, 64);
+		this._player.Inventory.CurrentItem = new ItemStack(Block.Torch, 64);
 		var start = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z + 3);
 		var end = new Vector3(-basePosition.x, basePosition.y + 4, basePosition.z + 2);
 		var ray = new Ray(start, end - start);
 		// The ray moves along -z at y + 4 and hits the base block's z + 1 face. The item is
 		// expected at (10, 73, 11).
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
-		Assert.AreEqual(this._map.GetBlock(basePosition.x, basePosition.y + 4, basePosition.z + 1).Id, (byte)90);
+		Assert.AreEqual(this._map.GetBlock(basePosition.x, basePosition.y + 4, basePosition.z + 1).Id, Block.Torch);
 		Vector3i? position;
 		Vector3i? adjacentPosition;
 		start = new Vector3(-basePosition.x, basePosition.y + 2, basePosition.z + 1);
@@ -571,7 +571,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.GetPositions(ray, out position, out adjacentPosition);
 		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z);
 		Assert.AreEqual(position, expectedPosition);
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		// The refusal is shown by the flower's id still being in that cell after UseItem.
@@ -594,7 +594,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.GetPositions(ray, out position, out adjacentPosition);
 		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 2, basePosition.z);
 		Assert.AreEqual(position, expectedPosition);
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
@@ -614,7 +614,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.GetPositions(ray, out position, out adjacentPosition);
 		var expectedPosition = new Vector3i(basePosition.x - 1, basePosition.y + 1, basePosition.z);
 		Assert.AreEqual(position, expectedPosition);
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
@@ -634,7 +634,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.GetPositions(ray, out position, out adjacentPosition);
 		var expectedPosition = new Vector3i(basePosition.x + 1, basePosition.y + 1, basePosition.z);
 		Assert.AreEqual(position, expectedPosition);
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);
@@ -654,7 +654,7 @@ public partial class BuildingBlockTester : BaseTest
 		this._map.GetPositions(ray, out position, out adjacentPosition);
 		var expectedPosition = new Vector3i(basePosition.x, basePosition.y + 1, basePosition.z - 1);
 		Assert.AreEqual(position, expectedPosition);
-		this._player.Inventory[0] = new ItemStack(90, 64);
+		this._player.Inventory[0] = new ItemStack(Block.Torch, 64);
 		this._player.Inventory.CurrentItem = this._player.Inventory[0];
 		this._map.UseItem(ray, this._player.Inventory.CurrentItem);
 		Assert.IsTrue(this._map.GetBlock(expectedPosition) == null);

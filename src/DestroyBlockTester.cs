@@ -182,7 +182,7 @@ public class DestroyBlockTester : BaseTest
         Ray ray = new Ray(startVector, buildVector - startVector);
 
         // Item 125 placed on the top face ends up at y + 1, over the two dirt blocks.
-        _player.Inventory[0] = new ItemStack((byte)125, 64);
+        _player.Inventory[0] = new ItemStack(Block.Bed, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
         _map.UseItem(ray, _player.Inventory.CurrentItem);
     }
@@ -197,7 +197,7 @@ public class DestroyBlockTester : BaseTest
         Ray ray = new Ray(startVector, buildVector - startVector);
 
         // Item 121 is used on top of the dirt, so the grass sits at y + 1.
-        _player.Inventory[0] = new ItemStack((byte)121, 64);
+        _player.Inventory[0] = new ItemStack(Block.Grass, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
         _map.UseItem(ray, _player.Inventory.CurrentItem);
     }
@@ -214,7 +214,7 @@ public class DestroyBlockTester : BaseTest
         Ray ray = new Ray(startVector, buildVector - startVector);
 
         // Item 123 is the wooden door.
-        _player.Inventory[0] = new ItemStack((byte)123, 1);
+        _player.Inventory[0] = new ItemStack(Block.WoodenDoor, 1);
         _player.Inventory.CurrentItem = _player.Inventory[0];
         _map.UseItem(ray, _player.Inventory.CurrentItem);
     }
@@ -245,7 +245,7 @@ public class DestroyBlockTester : BaseTest
         _map.SetBlockAndRecompute(new BlockData((byte)2), flatCoords, true);
 
         // Item 78 is snow; the snow test checks for that id at y + 1.
-        _player.Inventory[0] = new ItemStack((byte)78, 64);
+        _player.Inventory[0] = new ItemStack(Block.Snow, 64);
         _player.Inventory.CurrentItem = _player.Inventory[0];
         _map.UseItem(ray, _player.Inventory.CurrentItem);
     }
@@ -346,7 +346,7 @@ public class DestroyBlockTester : BaseTest
         Vector3i checkUp = new Vector3i(flatCoords.x, flatCoords.y + 1, flatCoords.z);
         // The grass is checked first, so a later null at y + 1 shows it was removed because the
         // dirt went, not because it was never placed.
-        Assert.AreEqual(_map.GetBlock(checkUp).Id, (byte)121);
+        Assert.AreEqual(_map.GetBlock(checkUp).Id, Block.Grass);
         Vector3i coordsDown = new Vector3i(flatCoords.x, flatCoords.y, flatCoords.z);
         Block block = _map.GetBlock(coordsDown);
         _game.DigBlock(_map, block, coordsDown);
@@ -361,7 +361,7 @@ public class DestroyBlockTester : BaseTest
         Vector3i flatCoords = new Vector3i(10, 69, 10 );
         Vector3i checkUp = new Vector3i(flatCoords.x, flatCoords.y + 1, flatCoords.z);
         // Snow (id 78) is checked first for the same reason, before the dirt under it is dug.
-        Assert.AreEqual(_map.GetBlock(checkUp).Id, (byte)78);
+        Assert.AreEqual(_map.GetBlock(checkUp).Id, Block.Snow);
         Vector3i coordsDown = new Vector3i(flatCoords.x, flatCoords.y, flatCoords.z);
         Block block = _map.GetBlock(coordsDown);
         _game.DigBlock(_map, block, coordsDown);

@@ -168,7 +168,7 @@ public class FlatMapTester : BaseTest
     public void GetLowestBlock()
     {
         // The flat generator puts block id 7 at the very bottom of column (0, 0).
-        Assert.AreEqual(_map.GetBlockData(0, 0, 0).Id, 7);        
+        Assert.AreEqual(_map.GetBlockData(0, 0, 0).Id, (byte)BlockType.Bedrock);        
     }
 
     [Test]
@@ -193,7 +193,7 @@ public class FlatMapTester : BaseTest
     public void AddWaterBlock()
     {
         Assert.IsTrue(_map.GetBlockData(2, 55, 2).IsEmpty);
-        _map.SetBlockAndRecompute(new BlockData(8), new Vector3i(2, 55, 2));
+        _map.SetBlockAndRecompute(new BlockData((byte)BlockType.Water), new Vector3i(2, 55, 2));
         Assert.IsNotNull(_map.GetBlock(2, 55, 2).Translucent);
     }
 
@@ -244,7 +244,7 @@ public class FlatMapTester : BaseTest
 
         // Block id 90 at (7,50,7) is the light source. With a light drop of one per step, (7,50,1)
         // is six steps away and reads 8, and (6,50,1) is one step further and reads 7.
-        _map.SetBlockAndRecompute(new BlockData(90), new Vector3i(7, 50, 7));
+        _map.SetBlockAndRecompute(new BlockData(Block.Torch), new Vector3i(7, 50, 7));
         
         Assert.IsTrue(_map.GetBlockData(7, 50, 1).SkyLight == 1, "Incorrect Light of torch distribution");
         Assert.IsTrue(_map.GetBlockData(7, 50, 1).BlockLight == 8, "Incorrect Light of torch distribution");

@@ -135,7 +135,7 @@ public class RandomMapTester : BaseTest
         // In the flat world the bottom layer at height 0 is expected to hold block id 7.
         var blockData = _map.GetBlockData (0, 0, 0);
         Logger.Log ("Lowest Block: " + blockData.Name);
-        Assert.AreEqual (blockData.Id, (byte)7);
+        Assert.AreEqual (blockData.Id, (byte)BlockType.Bedrock);
     }
 
     [Test]
@@ -165,7 +165,7 @@ public class RandomMapTester : BaseTest
         Assert.IsTrue (_map.GetBlockData (2, 120, 2).IsEmpty);
         // Height 120 is checked empty first so the test adds water to air rather than replacing
         // terrain.
-        _map.SetBlockAndRecompute(new BlockData((byte)8, 0, 1, 1), new Vector3i(2, 120, 2), true);
+        _map.SetBlockAndRecompute(new BlockData((byte)BlockType.Water, 0, 1, 1), new Vector3i(2, 120, 2), true);
         Assert.IsNotNull (_map.GetBlock (2, 120, 2).Translucent);
     }
 
