@@ -40,7 +40,7 @@ public static class Program
         var player = Add<Player>();
         player.gameObject.AddComponent<Rigidbody>();
         player.gameObject.AddComponent<BodyTrigger>();
-        player.transform.position = new Vector3(0f, 50f, 0f);
+        player.transform.position = new Vector3(0f, MapGenerator.FlatGroundTop + 1, 0f);
         Add<PlayerModel>().transform.parent = player.transform;
         var game = Add<Game>();
         game.Map = map;
@@ -69,7 +69,7 @@ public static class Program
         {
             FrameLoop.Advance(0.02f);
         }
-        Debug.Log("Block under the player: " + map.GetBlockData(0, 49, 0).Name);
+        Debug.Log("Block under the player: " + map.GetBlockData(0, MapGenerator.FlatGroundTop, 0).Name);
         foreach (GameObject gameObject in Scene)
         {
             Object.DestroyImmediate(gameObject);

@@ -15,7 +15,7 @@ public class BlockCrushParticles : MonoBehaviour
     /// <summary>
     /// Shows count bits of the item's picture at the cell; drawing them is the renderer's part.
     /// </summary>
-    public virtual void ShowCrashParticles(Vector3i position, Item item, int count)
+    public virtual void ShowCrushParticles(Vector3i position, Item item, int count)
     {
     }
 }

@@ -28,7 +28,7 @@ public struct BlockData
 
     public bool IsEmpty
     {
-        get { return Id == 0; }
+        get { return Id == (byte)BlockType.Air; }
     }
 
     public string Name

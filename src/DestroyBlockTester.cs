@@ -128,7 +128,7 @@ public class DestroyBlockTester : BaseTest
 
 		// Crush particles are stubbed for any arguments so digging does not depend on particle
 		// effects.
-		blockCrushParticles.Stub(x => x.ShowCrashParticles(Vector3i.Up, (Item)null, 0)).IgnoreArguments();
+		blockCrushParticles.Stub(x => x.ShowCrushParticles(Vector3i.Up, (Item)null, 0)).IgnoreArguments();
     }
 
 

@@ -54,7 +54,7 @@ public class Game : MonoBehaviour
         map.RemoveBlock(position);
         if (BlockCrushParticles.Instance != null)
         {
-            BlockCrushParticles.Instance.ShowCrashParticles(position, block.Item, (int)(CrushParticles * digPower));
+            BlockCrushParticles.Instance.ShowCrushParticles(position, block.Item, (int)(CrushParticles * digPower));
         }
         foreach (Vector3i direction in Vector3i.Directions)
         {

@@ -21,12 +21,12 @@ public class ItemSet : MonoBehaviour
         {
             return;
         }
-        AddBlock(new Block { Id = 1, Name = "Stone" });
-        AddBlock(new Block { Id = 2, Name = "Dirt" });
+        AddBlock(new Block { Id = (byte)BlockType.Stone, Name = "Stone" });
+        AddBlock(new Block { Id = (byte)BlockType.Dirt, Name = "Dirt" });
         AddBlock(new Block { Id = 3, Name = "Grass Block" });
         AddBlock(new Block { Id = Block.Cobblestone, Name = "Cobblestone" });
-        AddBlock(new Block { Id = 7, Name = "Bedrock", Unbreakable = true });
-        AddBlock(new Block { Id = 8, Name = "Water", Opaque = false, Translucent = true });
+        AddBlock(new Block { Id = (byte)BlockType.Bedrock, Name = "Bedrock", Unbreakable = true });
+        AddBlock(new Block { Id = (byte)BlockType.Water, Name = "Water", Opaque = false, Translucent = true });
         AddBlock(new Block { Id = 17, Name = "Wood" });
         AddBlock(new Block { Id = 18, Name = "Leaves", Opaque = false });
         AddBlock(new Block { Id = 20, Name = "Glass", Opaque = false });

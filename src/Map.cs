@@ -85,7 +85,7 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
         Chunk chunk = Locate(x, y, z, out index);
         if (chunk == null)
         {
-            return new BlockData(0, 0, MaxLight, MinLight);
+            return new BlockData((byte)BlockType.Air, 0, MaxLight, MinLight);
         }
         var data = new BlockData(chunk.Ids[index], chunk.Data[index], chunk.SkyLight[index], chunk.BlockLight[index]);
         data.Block = ItemSet.GetBlock(data.Id);
@@ -147,7 +147,7 @@ public class Map : MonoBehaviour, IEnumerable<Chunk>
         Block block = GetBlock(position);
         if (block != null && !block.Unbreakable)
         {
-            SetBlockAndRecompute(new BlockData(0), position);
+            SetBlockAndRecompute(new BlockData((byte)BlockType.Air), position);
         }
     }
 

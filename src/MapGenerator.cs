@@ -66,7 +66,7 @@ public class MapGenerator
         }
         if (y > FlatGroundTop)
         {
-            return 0;
+            return (byte)BlockType.Air;
         }
         return y > FlatGroundTop - FlatDirtDepth ? (byte)BlockType.Dirt : (byte)BlockType.Stone;
     }

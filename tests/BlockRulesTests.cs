@@ -12,7 +12,7 @@ public class BlockRulesTests
     {
         public readonly List<string> Shown = new List<string>();
 
-        public override void ShowCrashParticles(Vector3i position, Item item, int count)
+        public override void ShowCrushParticles(Vector3i position, Item item, int count)
         {
             Shown.Add(position + " " + item.Id + " " + count);
         }
@@ -35,8 +35,8 @@ public class BlockRulesTests
         _map.ItemSet = Add<ItemSet>();
         _map.ItemSet.gameObject.SendMessage("Awake");
         _map.AddChunk(new Chunk(new Vector2i(0, 0)));
-        _map.SetBlockAndRecompute(new BlockData(7), new Vector3i(5, 9, 5));
-        _map.SetBlockAndRecompute(new BlockData(2), new Vector3i(5, 10, 5));
+        _map.SetBlockAndRecompute(new BlockData((byte)BlockType.Bedrock), new Vector3i(5, 9, 5));
+        _map.SetBlockAndRecompute(new BlockData((byte)BlockType.Dirt), new Vector3i(5, 10, 5));
     }
 
     [TearDown]
@@ -57,7 +57,7 @@ public class BlockRulesTests
         game.DigBlock(_map, _map.GetBlock(5, 9, 5), new Vector3i(5, 9, 5));
         game.DigBlock(_map, _map.GetBlock(5, 10, 5), new Vector3i(5, 10, 5), 0.5f);
 
-        Assert.AreEqual(7, _map.GetBlockData(5, 9, 5).Id);
+        Assert.AreEqual((byte)BlockType.Bedrock, _map.GetBlockData(5, 9, 5).Id);
         Assert.IsNull(_map.GetBlock(6, 10, 5));
         CollectionAssert.AreEqual(new[] { "(5, 10, 5) 2 4", "(6, 10, 5) 90 4" }, particles.Shown);
     }
@@ -66,7 +66,7 @@ public class BlockRulesTests
     public void OnlySurvivalPlacementUsesUpTheStack()
     {
         _map.Player = Add<Player>();
-        var stack = new ItemStack(2, 64);
+        var stack = new ItemStack((int)BlockType.Dirt, 64);
         GameType gameType = Globals.GameType;
 
         Globals.GameType = GameType.Creative;
@@ -76,6 +76,6 @@ public class BlockRulesTests
         Globals.GameType = gameType;
 
         Assert.AreEqual(63, stack.StackSize);
-        Assert.AreEqual(2, _map.GetBlockData(5, 12, 5).Id);
+        Assert.AreEqual((byte)BlockType.Dirt, _map.GetBlockData(5, 12, 5).Id);
     }
 }

@@ -53,7 +53,7 @@ public class WorldTests
         }
 
         StartScene(out map, out player);
-        Assert.AreEqual((byte)Block.Torch, map.GetBlockData(3, 50, 3).Id);
+        Assert.AreEqual(Block.Torch, map.GetBlockData(3, 50, 3).Id);
         Assert.AreEqual(14, map.GetBlockData(3, 50, 3).BlockLight);
         Assert.AreEqual(new ItemStack(Block.Cobblestone, 12), player.Inventory[5]);
     }
